@@ -1,0 +1,38 @@
+using Blazored.Typeahead;
+using BRITEVEX.PC.Blazor.Abstractions.Interfaces;
+using BRITEVEX.PC.Blazor.Components;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Logging;
+
+namespace BRITEVEX.PC.Blazor.Pages
+{
+    public class IndexBase : PageBase
+    {
+        /// <summary>
+        /// Static, so the flag is shared by every IndexBase instance; a second page sees the state
+        /// left by the first.
+        /// </summary>
+        private static bool _Processing;
+
+        [Inject]
+        private ILogger<Index> _logger { get; set; }
+
+        [CascadingParameter]
+        public ProcessingModalComponent ProcessingModal { get; set; }
+
+        [CascadingParameter]
+        public UserNotificationComponent UserNotification { get; set; }
+
+        public bool Processing 
+        {
+            get => _Processing;
+            set 
+            {
+                // Skipping unchanged values avoids redundant modal updates.
+                if(_Processing == value) return;
+                _Processing = value;
+                ProcessingModal?.UpdateState(value);
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using BRITEVEX.PublicModels.V1_0.Api;
+using System.Threading.Tasks;
+
+namespace BRITEVEX.PC.Blazor.Services
+{
+    /// <summary>
+    /// Exceptions from the API call propagate to the caller.
+    /// </summary>
+    public interface IComplianceEventService
+    {
+        Task<ComplianceEventCreateResponse> GenerateCompliancePDFs(ComplianceEventCreateRequest readRequestComplianceEvent);
+    }
+}

@@ -1,0 +1,21 @@
+namespace BRITEVEX.PublicModels.V1_0.Api
+{
+    /// <summary>
+    /// Paged request for shelf removals between StartDate and EndDate. A null SecurityId means any
+    /// security.
+    /// </summary>
+    public class ShelfMonitorDeletionRowsReadRequest
+    {
+        public int SecurityTypeId { get; set; }
+        public System.DateTime StartDate { get; set; }
+        public System.DateTime EndDate { get; set; }
+        public int? SecurityId { get; set; }
+        public string Manufacturer { get; set; }
+        public int IdentifiersCount { get; set; }
+        public int Skip { get; set; }
+        public int Take { get; set; }
+        public ColumnOrder[] ColumnOrders { get; set; }
+        public ShelfMonitorAlertLevel ShelfMonitorAlertLevel { get; set; }
+        public string AdvisorEmail { get; set; }
+    }
+}
