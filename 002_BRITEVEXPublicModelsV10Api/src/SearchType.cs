@@ -10,5 +10,9 @@ namespace BRITEVEX.PublicModels.V1_0.Api
         Manufacturer = 3,
         SecurityType = 5,
         ComparisonType = 6,
+        FindForPeerCompare = 7,
+        ShelfAnalyzerSecurityType = 8,
+        ShelfAnalyzerComparisonType = 9,
+        ShelfMonitor = 10,
     }
 }

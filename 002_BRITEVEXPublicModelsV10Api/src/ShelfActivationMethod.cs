@@ -8,6 +8,7 @@ namespace BRITEVEX.PublicModels.V1_0.Api
         ManualActivation = 0,
         ActivateImmediatelyIfNoWarnings = 1,
         ActivateImmediatelyIfNoErrors = 2,
-        ActivateImmediately = 3
+        ActivateImmediately = 3,
+        Requested = 4
     }
 }

@@ -9,5 +9,6 @@ namespace BRITEVEX.PublicModels.V1_0.Api
         ClientConfiguredMethod = 0,
         ApiOnly = 1,
         Email = 2,
+        Immediately = 3,
     }
 }
