@@ -9,9 +9,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
 
-using BRITEVEX.Shared;
 using BRITEVEX.PublicModels.V1_0.Api;
-using BRITEVEX.Blazor.Helpers;
 
 namespace BRITEVEX.PC.Blazor.Components;
 

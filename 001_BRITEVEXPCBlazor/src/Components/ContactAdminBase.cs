@@ -6,8 +6,6 @@ using Microsoft.Extensions.Logging;
 using BRITEVEX.PC.Blazor.Services;
 using BRITEVEX.PublicModels.V1_0.Api;
 using System.Security.Claims;
-using static BRITEVEX.PC.Blazor.Shared.Common;
-using static BRITEVEX.PublicModels.V1_0.Api.Client;
 
 namespace BRITEVEX.PC.Blazor.Components;
 

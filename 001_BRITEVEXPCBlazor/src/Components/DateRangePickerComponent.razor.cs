@@ -7,10 +7,8 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 
-using BRITEVEX.Shared;
 using BRITEVEX.PublicModels;
 using BRITEVEX.PublicModels.V1_0.Api;
-using BRITEVEX.Blazor.Helpers;
 
 namespace BRITEVEX.PC.Blazor.Components;
 

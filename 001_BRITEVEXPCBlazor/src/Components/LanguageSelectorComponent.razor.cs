@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
-using BRITEVEX.Blazor.Core.Components;
 
 namespace BRITEVEX.PC.Blazor.Components;
 

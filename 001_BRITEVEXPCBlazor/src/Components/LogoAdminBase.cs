@@ -4,7 +4,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using BRITEVEX.PC.Blazor.Services;
 using System.Globalization;
-using static BRITEVEX.PC.Blazor.Shared.Common;
 
 namespace BRITEVEX.PC.Blazor.Components;
 

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using BRITEVEX.Blazor.Core.Models;
 using BRITEVEX.PC.Blazor.Extensions;
 using BRITEVEX.PC.Blazor.Shared;
 using BRITEVEX.PC.Blazor.Shared.Authorization;

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
-using BRITEVEX.PC.Blazor.Models;
 
 namespace BRITEVEX.PC.Blazor.Components
 {

@@ -10,7 +10,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Configuration;
 using System.Web;
-using BRITEVEX.Blazor.Core;
 using System.Text.Json;
 
 

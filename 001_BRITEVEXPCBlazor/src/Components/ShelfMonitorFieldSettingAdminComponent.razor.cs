@@ -5,8 +5,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using SM.BlazorChartsAdapter;
-using SM.Blazor.Core;
 using BRITEVEX.PublicModels.V1_0;
 using BRITEVEX.PublicModels.V1_0.Api;
 

@@ -9,12 +9,6 @@ using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
-using BRITEVEX.Blazor.Components.Bootstrap;
-using BRITEVEX.Blazor.Components.Grid;
-using BRITEVEX.Blazor.Services;
-using BRITEVEX.Blazor.Utils.ApiUtils;
-using BRITEVEX.PublicModels.Requests;
-using BRITEVEX.Shared;
 
 namespace BRITEVEX.PC.Blazor.Components
 {

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
-using Shared.Extensions;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Globalization;

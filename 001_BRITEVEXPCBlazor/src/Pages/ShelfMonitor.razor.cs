@@ -9,7 +9,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
-using BRITEVEX.Blazor.Attributes;
 using BRITEVEX.PC.Blazor.Components;
 using BRITEVEX.PublicModels.V1_0.Api;
 using System.ComponentModel.DataAnnotations;

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 namespace BRITEVEX.PC.Blazor.Services;
 
 /// <summary>
+/// Typed HTTP helper; T is the response type and B is the request body type.
 /// All methods throw on a non-success status or a null response body.
 /// </summary>
 public interface IApiService

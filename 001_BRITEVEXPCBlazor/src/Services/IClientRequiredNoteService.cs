@@ -5,7 +5,8 @@ using System.Threading.Tasks;
 namespace BRITEVEX.PC.Blazor.Services
 {
     /// <summary>
-    /// Both methods return an empty list instead of throwing.
+    /// Both methods return an empty list instead of throwing. Save returns the stored list,
+    /// which callers should use in place of what they sent.
     /// </summary>
     public interface IClientRequiredNoteService
     {

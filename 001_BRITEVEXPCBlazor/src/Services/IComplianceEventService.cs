@@ -8,6 +8,9 @@ namespace BRITEVEX.PC.Blazor.Services
     /// </summary>
     public interface IComplianceEventService
     {
+        /// <summary>
+        /// Sends the investor and event details and returns the created event along with its PDFs.
+        /// </summary>
         Task<ComplianceEventCreateResponse> GenerateCompliancePDFs(ComplianceEventCreateRequest readRequestComplianceEvent);
     }
 }

@@ -3,7 +3,6 @@ using BRITEVEX.PublicModels.V1_0.Api;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Globalization;
 using System.Web;
-using SM.Shared;
 
 namespace BRITEVEX.PC.Blazor.Services.ShelfIngestion;
 
