@@ -69,7 +69,7 @@ namespace BRITEVEX.PC.Blazor.Pages
                 // The states are exclusive: PeerGroup shows the ranking table, and the other
                 // states show either the sliders or the compliance entry. The definition and data
                 // notes appear in all of them.
-                if (this.PeerCompareState == PeerCompareState.PeerGroup)
+                if (this.PeerCompareState == PeerCompareState.PeerGroupList)
                 {
                     BuildPeerGroupTable(builder, 5);
                 }
@@ -116,9 +116,9 @@ namespace BRITEVEX.PC.Blazor.Pages
             builder.OpenElement(7, "label");
             builder.AddAttribute(8, "class", "col-12 col-lg-1 col-form-label fw-bolder fs-4");
             builder.AddAttribute(9, ScopeAttribute);
-            builder.AddContent(10, this.PeerCompareState == PeerCompareState.PeerGroup ? Loc["PC_LBL_Find"] : "");
+            builder.AddContent(10, this.PeerCompareState == PeerCompareState.PeerGroupList ? Loc["PC_LBL_Find"] : "");
             builder.CloseElement();
-            if (this.PeerCompareState == PeerCompareState.PeerGroup)
+            if (this.PeerCompareState == PeerCompareState.PeerGroupList)
             {
                 builder.OpenComponent<BlazoredTypeaheadComponent>(11);
                 builder.AddComponentParameter(12, "DisableClear", false);
@@ -735,7 +735,7 @@ namespace BRITEVEX.PC.Blazor.Pages
             {
                 BuildComplianceNotes(builder, 20);
             }
-            if (this.ComplianceEntryState == ComplianceEntryState.InvestorInformation)
+            if (this.ComplianceEntryState == ComplianceEntryState.InvestorInfo)
             {
                 // If ComplianceModel is null, neither form renders. Recommendation and disclosure
                 // use the same fields; the disclosure flag changes the ids and the email rules.

@@ -396,13 +396,13 @@ namespace BRITEVEX.PC.Blazor.Pages
 
         public void BeginComplianceEvent()
         {
-            ComplianceModel.EventType = EventType.Peer_Rate;
+            ComplianceModel.EventType = EventType.Recommendation;
             PeerCompareState = PeerCompareState.ComplianceEntry;
             ComplianceEntryState = ComplianceEntryState.InvestorInfo;
         }
         public void BeginDisclosureComplianceEvent()
         {
-            ComplianceModel.EventType = EventType.Selling;
+            ComplianceModel.EventType = EventType.Disclosure;
             PeerCompareState = PeerCompareState.ComplianceEntry;
             ComplianceEntryState = ComplianceEntryState.InvestorInfo;
         }
@@ -528,9 +528,9 @@ namespace BRITEVEX.PC.Blazor.Pages
             }
             var complianceEventRequest = CreateComplianceEventRequest();
             complianceEventRequest.AttributeComparisons = PeerGroupComparisonsService.GeneratePeerGroupAttributeComparisons(PeerCompareSet, SelectedPeerCompareRow);
-            // Without a recorded event, the letter is produced as a Selling event, and Persist is
+            // Without a recorded event, the letter is produced as a Disclosure event, and Persist is
             // left unset.
-            complianceEventRequest.EventType = EventType.Selling;
+            complianceEventRequest.EventType = EventType.Disclosure;
             if (await GenerateCompliancePDFs(complianceEventRequest))
             {
                 await DownloadComponent.DownloadFileFromByteArray(InvestorLetterPDF, GeneratePDFFileName("performance_comparison"));
