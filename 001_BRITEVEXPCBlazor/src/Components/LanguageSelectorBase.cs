@@ -61,6 +61,9 @@ public class LanguageSelectorBase : BRITEVEX.PC.Blazor.Shared.ErrorBoundaryBaseC
     /// <inheritdoc />
     protected override async Task OnParametersSetAsync()
     {
+        // MainLayout passes null until the customer's languages have loaded.
+        if (AllowedLanguages == null) return;
+
         // This is an intersection in SupportedLanguages order, so the allowed order is ignored;
         // for example allowed ["fr","de","en"] gives ["en","fr"].
         DisplayLanguages = SupportedLanguages

@@ -19,7 +19,7 @@ namespace BRITEVEX.PC.Blazor.Pages
 
             // Sends the user through the authentication logout route; the empty history state
             // carries no return target.
-            NavigationManagerExtensions.NavigateToLogout(nav , "authentication/logout", "");
+            Microsoft.AspNetCore.Components.WebAssembly.Authentication.NavigationManagerExtensions.NavigateToLogout(nav , "authentication/logout", "");
         }
 
         /// <summary>

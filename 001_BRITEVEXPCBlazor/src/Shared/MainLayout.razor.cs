@@ -293,10 +293,10 @@ public class MainLayout : LayoutComponentBase
         builder.CloseComponent();
 
         builder.OpenComponent<CascadingValue<ProcessingModalComponent>>(16);
-        // Both cascades are fixed, so descendants keep whatever component reference was present
-        // when they first rendered.
+        // The modal is captured only after this first render, so this cascade is not fixed: the
+        // next render hands the captured component on. The notification cascade below is fixed.
         builder.AddComponentParameter(17, "Value", ProcessingModal);
-        builder.AddComponentParameter(18, "IsFixed", true);
+        builder.AddComponentParameter(18, "IsFixed", false);
         builder.AddComponentParameter(19, "ChildContent", (RenderFragment)(inner =>
         {
             inner.OpenComponent<CascadingValue<UserNotificationComponent>>(0);
