@@ -4,6 +4,8 @@ using BRITEVEX.PC.Blazor.Abstractions.Interfaces;
 using BRITEVEX.PC.Blazor.Abstractions.User;
 using BRITEVEX.PC.Blazor.Implementations;
 using BRITEVEX.PC.Blazor.Services;
+using BRITEVEX.PC.Blazor.Services.PeerGroupHelpers;
+using BRITEVEX.PC.Blazor.Services.ShelfIngestion;
 
 namespace BRITEVEX.PC.Blazor.Configuration
 {
@@ -18,6 +20,28 @@ namespace BRITEVEX.PC.Blazor.Configuration
             services.AddSingleton<IApiService, ApiService>();
 
             services.AddScoped<IPeerCompareAnalysisService, PeerCompareAnalysisService>();
+
+            services.AddScoped<ICustomerConfigurationService, CustomerConfigurationService>();
+            services.AddScoped<IClientRequiredNoteService, ClientRequiredNoteService>();
+            services.AddScoped<IComplianceEventService, ComplianceEventService>();
+            services.AddScoped<IContactService, ContactService>();
+            services.AddScoped<IGeneratePeerGroupComparisonsService, GeneratePeerGroupComparisonsService>();
+            services.AddScoped<IPeerCompareClientSecurityGroupService, PeerCompareClientSecurityGroupService>();
+            services.AddScoped<IPeerCompareFieldSettingService, PeerCompareFieldSettingService>();
+            services.AddScoped<IPeerCompareSetService, PeerCompareSetService>();
+            services.AddScoped<IPeerCompareSliderService, PeerCompareSliderService>();
+            services.AddScoped<IPeerGroupHelpersService, PeerGroupHelpersService>();
+            services.AddScoped<IRecommendationReasonsService, RecommendationReasonsService>();
+            services.AddScoped<ISearchValuesService, SearchValuesService>();
+            services.AddScoped<IShelfAnalyzerSearchSetService, ShelfAnalyzerSearchSetService>();
+            services.AddScoped<IShelfAnalyzerSetService, ShelfAnalyzerSetService>();
+            services.AddScoped<IShelfMonitorSearchSetService, ShelfMonitorSearchSetService>();
+            services.AddScoped<IShelfMonitorSetService, ShelfMonitorSetService>();
+            services.AddScoped<IShelfMonitorFieldSettingService, ShelfMonitorFieldSettingService>();
+            services.AddScoped<ISmfaAdvisorDataPointService, SmfaAdvisorDataPointService>();
+            services.AddScoped<ISmfaConfigurationDataPointService, SmfaConfigurationDataPointService>();
+            services.AddScoped<ITenantSettingsService, TenantSettingsService>();
+            services.AddScoped<IShelfIngestionProvider, ShelfIngestionProvider>();
 
             // The typed client registration replaces the singleton IApiService above with a
             // transient one that has the authorized HttpClient.
