@@ -1222,11 +1222,12 @@ namespace BRITEVEX.PC.Blazor.Pages
                     string collapseClass = string.Empty;
                     // An empty categorization gets no header and no collapse class, so its rows
                     // are always visible. Named categories get a toggle that targets
-                    // ".multi-collapse-<name>", so a category name with spaces or CSS-special
-                    // characters will not match its rows.
+                    // ".multi-collapse-<name>", with only the name's letters and digits so that
+                    // names with spaces or CSS-special characters still match their rows.
+                    string collapseName = "multi-collapse-" + string.Concat((categorization ?? "").Where(char.IsLetterOrDigit));
                     if (!string.IsNullOrWhiteSpace(categorization))
                     {
-                        collapseClass = "multi-collapse-" + categorization + " collapse show";
+                        collapseClass = collapseName + " collapse show";
                         builder.OpenElement(29, "div");
                         builder.AddAttribute(30, "class", "row pb-1");
                         builder.AddAttribute(31, ScopeAttribute);
@@ -1237,7 +1238,7 @@ namespace BRITEVEX.PC.Blazor.Pages
                         builder.AddAttribute(36, "class", "btn btn-link text-uppercase fw-bold text-primary");
                         builder.AddAttribute(37, "type", "button");
                         builder.AddAttribute(38, "data-bs-toggle", "collapse");
-                        builder.AddAttribute(39, "data-bs-target", ".multi-collapse-" + categorization);
+                        builder.AddAttribute(39, "data-bs-target", "." + collapseName);
                         builder.AddAttribute(40, "aria-expanded", "true");
                         builder.AddAttribute(41, ScopeAttribute);
                         builder.AddContent(42, categorization);

@@ -478,7 +478,7 @@ namespace BRITEVEX.PC.Blazor.Pages
             };
             // The investor is attached only when a first name was entered, so Investor can stay
             // unset.
-            if (this.ComplianceModel.FirstName != null)
+            if (!string.IsNullOrEmpty(this.ComplianceModel.FirstName))
             {
                 complianceEventRequest.Investor = new Investor
                 {
