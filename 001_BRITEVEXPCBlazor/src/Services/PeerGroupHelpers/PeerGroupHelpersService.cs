@@ -105,8 +105,9 @@ public class PeerGroupHelpersService : IPeerGroupHelpersService
                 }
 
                 // The identifier lists are indexed by the set's name and compliance positions, and
-                // those entries are cast to PeerCompareRowField, so any other entry type throws.
-                eventSecurity.Name = ((PeerCompareRowField)row.PeerCompareRowIdentifiers[peerCompareSet.NameIdentifier]).Value;
+                // those entries are cast to PeerCompareRowField, so any other entry type throws. A
+                // negative NameIdentifier means the set has no name column, so the name is empty.
+                eventSecurity.Name = peerCompareSet.NameIdentifier < 0 ? "" : ((PeerCompareRowField)row.PeerCompareRowIdentifiers[peerCompareSet.NameIdentifier]).Value;
                 eventSecurity.SecurityCode = ((PeerCompareRowField)row.PeerCompareRowIdentifiers[peerCompareSet.ComplianceIdentifier]).Value;
                 eventSecurity.SecurityCompany = row.Manufacturer;
                 eventSecurity.Type = peerCompareSet.SecurityTypeName;
