@@ -364,7 +364,7 @@ public class ShelfAnalyzerBase : PageBase
             // trigger a refresh. One explicit refresh follows below.
             _selectedSecurityType = SearchValuesSecurityTypes?.Where(sv => sv.SearchText.Contains(Loc["CP_SECTYPE_MutualFund"])).FirstOrDefault() ?? SearchValuesSecurityTypes?.FirstOrDefault();   // This is intentionaly filed this-way to not trigger OnSelectionChanged twice
 
-            _selectedComparisonType = SearchValuesComparisonTypes?.Where(sv => sv.IdMatch == (int)ComparisonType.Id.Style).FirstOrDefault();
+            _selectedComparisonType = SearchValuesComparisonTypes?.Where(sv => sv.IdMatch == (int)ComparisonType.Id.ComparisonTypeShelfShelf).FirstOrDefault();
 
             RefreshSecurityType(string.Empty);
         }
@@ -380,7 +380,7 @@ public class ShelfAnalyzerBase : PageBase
 
             // Composite comparisons get one extra leading column for the on-shelf subgroup. The
             // column count and every later column index shift by one.
-            if (SelectedComparisonType!.IdMatch == (int)ComparisonType.Id.Composite)
+            if (SelectedComparisonType!.IdMatch == (int)ComparisonType.Id.ComparisonTypeUniverseUniverse)
             {
                 revealLabelsWithSubGroupColumn.Add("OnShelf");
                 subGroupColumn = 1;
@@ -600,7 +600,7 @@ public class ShelfAnalyzerBase : PageBase
             // column.
             var rowSort = new ColumnOrder[] { new ColumnOrder { Column = ShelfAnalyzerSet.IdentifierLabels.Count + ShelfAnalyzerSet.PeerCompareFieldInfoMatchesLabels.Count + ShelfAnalyzerSet.PercentileLabels.Count, Dir = "desc" } };
 
-            if ((ComparisonType.Id)SelectedComparisonType.IdMatch == ComparisonType.Id.Composite)
+            if ((ComparisonType.Id)SelectedComparisonType.IdMatch == ComparisonType.Id.ComparisonTypeUniverseUniverse)
             {
                 // Keeps the sort column aligned with the extra subgroup column the table has for
                 // composite comparisons.
