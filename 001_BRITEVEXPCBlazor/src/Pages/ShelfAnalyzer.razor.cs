@@ -632,7 +632,7 @@ public class ShelfAnalyzerBase : PageBase
                 SelectedComparisonType.SearchText,
                 selectedSearchValuesList,
                 SelectedDisplayOption.IdMatch)
-            .ContinueWith((t, _) =>
+            .ContinueWith(t =>
             {
                 DownloadTitle = ShelfAnalyzerSet?.CountRowsTotal > 0 ? Loc["CP_BTN_TITLE_Download"] : string.Empty;
                 DownloadDisabled = false;
