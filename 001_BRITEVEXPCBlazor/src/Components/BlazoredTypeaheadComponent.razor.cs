@@ -41,9 +41,8 @@ public class BlazoredTypeaheadComponent : BlazoredTypeaheadComponentBase
         content.AddComponentParameter(8, "SearchMethod", new Func<string, Task<IEnumerable<SearchValues>>>(Searches));
         // With the dropdown on, searching starts from one character; otherwise two are needed.
         content.AddComponentParameter(9, "MinimumLength", EnableDropDown ? 1 : 2);
-        // Debounce is taken in milliseconds, so 100000 waits about 100 seconds after typing stops
-        // before searching.
-        content.AddComponentParameter(10, "Debounce", 100000);
+        // Debounce is taken in milliseconds: searching starts 300 ms after typing stops.
+        content.AddComponentParameter(10, "Debounce", 300);
         content.AddComponentParameter(11, "EnableDropDown", EnableDropDown);
         content.AddComponentParameter(12, "ShowDropDownOnFocus", EnableDropDown);
         content.AddComponentParameter(13, "autocomplete", "false");
