@@ -87,7 +87,8 @@ function renderCell(request, numberFormat, name, index, row, type) {
     return "";
 }
 
-// Percentiles are 0-100. displayType 0 shows the measure value, 100 the percentile, 4/5/10 the quartile/quintile/decile.
+// Percentiles are 0-100, higher is better. displayType 0 shows the measure value, 100 the percentile, 4/5/10 the
+// quartile/quintile/decile (1 = best).
 function renderPercentile(request, numberFormat, row, index, type) {
     const percentile = row.Percentiles?.[index];
     if (request.displayType === 0) {
@@ -98,10 +99,11 @@ function renderPercentile(request, numberFormat, row, index, type) {
         return "";
     }
     if (request.displayType === 100) {
-        return Math.round(percentile);
+        return numberFormat.format(percentile);
     }
-    const bucket = Math.max(1, Math.ceil(percentile * request.displayType / 100));
-    return type === "display" ? `<span title="${escapeHtml(request.percentileLocalized)}: ${Math.round(percentile)}">${bucket}</span>` : bucket;
+    const scale = request.displayType;
+    const bucket = Math.min(Math.max(scale - Math.floor(percentile / 100 * scale), 1), scale);
+    return type === "display" ? `<span title="${escapeHtml(request.percentileLocalized)}: ${numberFormat.format(percentile)}">${bucket}</span>` : bucket;
 }
 
 function escapeHtml(text) {
