@@ -56,10 +56,10 @@ namespace BRITEVEX.PC.Blazor.Components
                     width += item.identifier.ColumnWidthPercent;
                 }
 
-                // The market value column appears only for the ChangesAndDeletions alert level
+                // The market value column appears only for the Holdings alert level
                 // when the set enables it, giving eight equal-width columns after the identifiers
                 // instead of seven.
-                if (this.SelectedAlertLevel == ShelfMonitorAlertLevel.ChangesAndDeletions && ShelfMonitorSet.DisplayMarketValueColumn)
+                if (this.SelectedAlertLevel == ShelfMonitorAlertLevel.Holdings && ShelfMonitorSet.DisplayMarketValueColumn)
                 {
                     // Integer division splits the remaining width: with identifiers at 44%, 56 / 8
                     // = 7% each; at 100% or more the result is clamped to 1%.
@@ -85,7 +85,7 @@ namespace BRITEVEX.PC.Blazor.Components
                 // stay the same as the one that adds the market value column.
                 var input = new
                 {
-                    DotNetHelper = DotNetObjectReference.Create(this), TableId = "#dtChangeList", RowsTotal = this.ShelfMonitorSet.CountChangeRowsTotal, ColumnsFixedCount = this.ShelfMonitorSet.ShelfMonitorFieldInfoListIdentifiers.Count + (this.SelectedAlertLevel == ShelfMonitorAlertLevel.ChangesAndDeletions && ShelfMonitorSet.DisplayMarketValueColumn ? 3 : 2), OrderDirection = "desc", ColumnNames = ShelfMonitorSet.ShelfMonitorFieldInfoListReveals.Select(r => r.Label).ToList(), Columns = tableColumns, Culture = System.Globalization.CultureInfo.CurrentUICulture.IetfLanguageTag
+                    DotNetHelper = DotNetObjectReference.Create(this), TableId = "#dtChangeList", RowsTotal = this.ShelfMonitorSet.CountChangeRowsTotal, ColumnsFixedCount = this.ShelfMonitorSet.ShelfMonitorFieldInfoListIdentifiers.Count + (this.SelectedAlertLevel == ShelfMonitorAlertLevel.Holdings && ShelfMonitorSet.DisplayMarketValueColumn ? 3 : 2), OrderDirection = "desc", ColumnNames = ShelfMonitorSet.ShelfMonitorFieldInfoListReveals.Select(r => r.Label).ToList(), Columns = tableColumns, Culture = System.Globalization.CultureInfo.CurrentUICulture.IetfLanguageTag
                 };
                 await this.ShelfMonitorTableComponent.CreateShelfMonitorTable(input);
             }

@@ -13,7 +13,7 @@ namespace BRITEVEX.PC.Blazor.Components
     /// is a fixed literal tied to its source position, so Blazor can diff one render against the
     /// next. Renumbering or computing them would defeat that diffing.
     /// </summary>
-    public class SmfaAdvisorDataPointComponent : SmfaAdvisorDataPointBase
+    public partial class SmfaAdvisorDataPointComponent : SmfaAdvisorDataPointBase
     {
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

@@ -8,7 +8,7 @@ using BRITEVEX.PublicModels.V1_0.Api;
 
 namespace BRITEVEX.PC.Blazor.Components;
 
-public partial class SmfaAdvisorDataPointComponent : ComponentBase
+public partial class SmfaAdvisorDataPointComponent
 {
     /// <summary>
     /// Bound from the "qp0" query-string key; stays null when the URL lacks that key.
