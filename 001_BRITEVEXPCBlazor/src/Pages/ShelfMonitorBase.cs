@@ -50,12 +50,12 @@ public class ShelfMonitorBase: PageBase
     /// <summary>
     /// Min date for date picker
     /// </summary>
-    public DateTimeOffset? MinDate { get; set; }
+    public DateTimeOffset? MinDate { get; set; } = CutoffDate;
 
     /// <summary>
     /// Max date for date picker
     /// </summary>
-    public DateTimeOffset? MaxDate { get; set; }
+    public DateTimeOffset? MaxDate { get; set; } = DateTime.Today;
 
     /// <summary>
     /// Start date for Shelf Monitor
@@ -66,8 +66,7 @@ public class ShelfMonitorBase: PageBase
         set
         {
             // A null from the picker is ignored and the last date is kept. Because the backing is
-            // non-nullable, the getter never returns null. If no date was ever set it returns
-            // default(DateTimeOffset).
+            // non-nullable, the getter never returns null. It starts on January 1 of this year.
             if (value.HasValue)
             {
                 _StartDate = value.Value;
@@ -78,7 +77,7 @@ public class ShelfMonitorBase: PageBase
     /// <summary>
     /// Backing for StartDate
     /// </summary>
-    private DateTimeOffset _StartDate;
+    private DateTimeOffset _StartDate = new DateTime(DateTime.Today.Year, 1, 1);
     
     /// <summary>
     /// End date for Shelf Monitor
@@ -99,7 +98,7 @@ public class ShelfMonitorBase: PageBase
     /// <summary>
     /// Backing for EndDate
     /// </summary>
-    private DateTimeOffset _EndDate;
+    private DateTimeOffset _EndDate = DateTime.Today;
 
     /// <summary>
     /// Set to toggle when results are refreshed
@@ -146,7 +145,7 @@ public class ShelfMonitorBase: PageBase
     /// <summary>
     /// User should not be able to click on download if disabled
     /// </summary>
-    public bool DownloadDisabled { get; set; }
+    public bool DownloadDisabled { get; set; } = true;
 
     /// <summary>
     /// Tooltip for download
@@ -171,7 +170,7 @@ public class ShelfMonitorBase: PageBase
     /// <summary>
     /// Which panel to display
     /// </summary>
-    public VisiblePanel VisiblePanel { get; set; }
+    public VisiblePanel VisiblePanel { get; set; } = VisiblePanel.None;
 
     /// <summary>
     /// Highlight when this tab is current
@@ -215,9 +214,8 @@ public class ShelfMonitorBase: PageBase
 		set
 		{
 			// A value is accepted only if it differs from the current one, is not above
-			// MaterialityTo and lies in 1..100; anything else is silently dropped. Both backings
-			// start at 0, so From cannot be raised until To has been set: set To to 100 first,
-			// then From to 1. Otherwise From=1 is rejected because 1 > 0.
+			// MaterialityTo and lies in 1..100; anything else is silently dropped. The range
+			// starts at 1..100.
 			if ((_materialityFrom != value) && (value <= _materialityTo) && (value >= _materialityMin) && (value <= _materialityMax))
 			{
 				_materialityFrom = value;
@@ -229,7 +227,7 @@ public class ShelfMonitorBase: PageBase
 	/// <summary>
 	/// Backing for MaterialityFrom
 	/// </summary>
-	private int _materialityFrom;
+	private int _materialityFrom = _materialityMin;
 
 	/// <summary>
 	/// Materiality
@@ -253,7 +251,7 @@ public class ShelfMonitorBase: PageBase
 	/// <summary>
 	/// Backing for MaterialityTo
 	/// </summary>
-	private int _materialityTo;
+	private int _materialityTo = _materialityMax;
 	#endregion materiality
 
 	#region SecurityType
