@@ -53,7 +53,7 @@ namespace BRITEVEX.PC.Blazor.Components
                 // The localizer fills the resource string's placeholders in argument order: {0} is
                 // the row count, {1} the start date and {2} the end date. Reordering the arguments
                 // changes the sentence.
-                content.AddContent(13, Loc["SM_SENTENCE_AdditionSummary", ShelfMonitorSet.CountAdditionRowsTotal, StartDate, EndDate].Value);
+                content.AddContent(13, Loc["SM_SENTENCE_AdditionSummary", ShelfMonitorSet.CountAdditionRowsTotal, StartDate.Date.ToShortDateString(), EndDate.Date.ToShortDateString()].Value);
                 content.CloseElement();
                 content.CloseElement();
                 content.AddMarkupContent(14, "\n");
@@ -154,7 +154,7 @@ namespace BRITEVEX.PC.Blazor.Components
                 content.AddAttribute(12, Scope);
                 // Placeholders: {0} is the number of change rows, {1} the start date, {2} the end
                 // date.
-                content.AddContent(13, Loc["SM_SENTENCE_ChangeSummary", ShelfMonitorSet.CountChangeRowsTotal, StartDate, EndDate].Value);
+                content.AddContent(13, Loc["SM_SENTENCE_ChangeSummary", ShelfMonitorSet.CountChangeRowsTotal, StartDate.Date.ToShortDateString(), EndDate.Date.ToShortDateString()].Value);
                 content.CloseElement();
                 content.CloseElement();
                 content.AddMarkupContent(14, "\n");
@@ -288,7 +288,7 @@ namespace BRITEVEX.PC.Blazor.Components
                 content.AddAttribute(12, Scope);
                 // Placeholders: {0} is the number of deleted rows, {1} the start date, {2} the end
                 // date.
-                content.AddContent(13, Loc["SM_SENTENCE_DeletionSummary", ShelfMonitorSet.CountDeletionRowsTotal, StartDate, EndDate].Value);
+                content.AddContent(13, Loc["SM_SENTENCE_DeletionSummary", ShelfMonitorSet.CountDeletionRowsTotal, StartDate.Date.ToShortDateString(), EndDate.Date.ToShortDateString()].Value);
                 content.CloseElement();
                 content.CloseElement();
                 content.AddMarkupContent(14, "\n");
