@@ -124,9 +124,7 @@ namespace BRITEVEX.PC.Blazor.Pages
                     __builder3.AddMarkupContent(76, "\n        ");
                     __builder3.OpenElement(77, "button");
                     __builder3.AddAttribute(78, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnToggleUberAdmin));
-                    // This tab takes its style from ShelfMonitorFieldSettingTabClass, so it looks
-                    // active or inactive in step with the Shelf Monitor tab.
-                    __builder3.AddAttribute(79, "class", ShelfMonitorFieldSettingTabClass);
+                    __builder3.AddAttribute(79, "class", UberAdminTabClass);
                     __builder3.AddAttribute(80, "b-6vxhcuhyww");
                     __builder3.AddContent(81, "Uber Admin");
                     __builder3.CloseElement();

@@ -5,10 +5,10 @@ namespace BRITEVEX.PC.Blazor.Services;
 public interface IRecommendationReasonsService
 {
     /// <summary>
-    /// The tuple carries permission flags with the reasons, so the UI can hide editing without
-    /// another call.
+    /// The tuple carries the tenant's allow flags for recommendations and disclosures with the
+    /// reasons.
     /// </summary>
-    Task<(bool isUserAuthorized, bool enableRecommendationEditButton, List<RecommendationReason> recommendationReasons)> GetRecommendationReasons();
+    Task<(bool allowRecommendations, bool allowDisclosures, List<RecommendationReason> recommendationReasonList)> GetRecommendationReasons();
     Task<List<RecommendationReasonSecurityMapping>> GetRecommendationReasonSecurityMappings(int recommendationReasonId);
     Task<RecommendationReason> CreateRecommendationReason(string reasonText);
     /// <summary>
