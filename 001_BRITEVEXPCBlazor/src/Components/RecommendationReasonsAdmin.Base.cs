@@ -150,16 +150,19 @@ public class RecommendationReasonsAdminBase : ErrorBoundaryBaseComponent
         {
             // wasChecked is the checkbox state before the click: unchecked creates the mapping,
             // checked removes it.
+            var securityMappings = EditedRecommendationReasons.Where(x => x.Id == recommendationReasonId).First().SecurityMappings;
             if (wasChecked == false)
             {
                 await RecommendationReasonsService.CreateRecommendationReasonSecurityMapping(recommendationReasonId, securityTypeId);
+                securityMappings.Add(new RecommendationReasonSecurityMapping { RecommendationReasonId = recommendationReasonId, SecurityTypeId = securityTypeId });
             }
             else
             {
                 await RecommendationReasonsService.RemoveRecommendationReasonSecurityMapping(recommendationReasonId, securityTypeId);
+                securityMappings.RemoveAll(x => x.SecurityTypeId == securityTypeId);
             }
-            // Nothing local is updated here; the mapping list refreshes only when the panel is
-            // opened again.
+            // The local list follows the change, so the next click on the same box does the
+            // opposite.
             StateHasChanged();
         }
         catch (Exception e)
