@@ -196,8 +196,13 @@ public class LogoAdminBase : Shared.ErrorBoundaryBaseComponent
             // stay uploaded.
             foreach (var (cultureCode, (_, base64ImageString)) in Images)
             {
-                // The "default" key maps to a null culture for the service.
-                await CustomerConfigurationService.UploadConfigurationLogo(base64ImageString, cultureCode == "default" ? null : new CultureInfo(cultureCode));
+                // The "default" key maps to a null culture for the service, which answers an empty
+                // string when the upload failed.
+                var result = await CustomerConfigurationService.UploadConfigurationLogo(base64ImageString, cultureCode == "default" ? null : new CultureInfo(cultureCode));
+                if (result == string.Empty)
+                {
+                    throw new InvalidOperationException(cultureCode);
+                }
             }
 
             StatusText = Loc["LOGO_SENTENCE_UploadSuccessful"];
