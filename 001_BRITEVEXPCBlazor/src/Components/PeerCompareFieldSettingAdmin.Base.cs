@@ -133,7 +133,8 @@ public class PeerCompareFieldSettingAdminBase : ErrorBoundaryBaseComponent
 
     public void AddPeerCompareFieldSetting()
     {
-        PeerCompareFieldSettings.Add(new PeerCompareFieldSetting());
+        // The field type starts at Match, the first type the select offers; the enum has no 0.
+        PeerCompareFieldSettings.Add(new PeerCompareFieldSetting { PeerCompareFieldType = PeerCompareFieldType.Match });
     }
 
     private static readonly string _ModuleName = "Components/PeerCompareFieldSettingAdminComponent.razor.js";

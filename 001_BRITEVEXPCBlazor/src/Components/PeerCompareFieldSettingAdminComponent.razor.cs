@@ -132,9 +132,9 @@ namespace BRITEVEX.PC.Blazor.Components
             builder.AddAttribute(19, "class", "btn btn-primary");
             builder.AddAttribute(20, "type", "button");
             // Opening and closing the group panel is left to Bootstrap's collapse script through
-            // data-target. No C# state tracks whether it is open.
-            builder.AddAttribute(21, "data-toggle", "collapse");
-            builder.AddAttribute(22, "data-target", "#searchCriteria");
+            // data-bs-target. No C# state tracks whether it is open.
+            builder.AddAttribute(21, "data-bs-toggle", "collapse");
+            builder.AddAttribute(22, "data-bs-target", "#searchCriteria");
             builder.AddAttribute(23, "aria-expanded", "false");
             builder.AddAttribute(24, "aria-controls", "searchCriteria");
             // A bool false drops the attribute entirely in Blazor, so the button is enabled only
