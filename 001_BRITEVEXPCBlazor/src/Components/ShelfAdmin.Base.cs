@@ -23,7 +23,8 @@ public class ShelfAdminBase : ErrorBoundaryBaseComponent
     public DateTimeOffset? InputShelfDate { get; set; } = DateTime.Today;
     public ShelfIngestionResponse ShelfIngestionResponse { get; set; } = new();
 
-    public ShelfStateReadResponse CurrentShelfState { get; set; } = new();
+    // Null until the first load, so the panel shows only its heading until then.
+    public ShelfStateReadResponse CurrentShelfState { get; set; }
 
     [Inject] private IShelfIngestionProvider ShelfIngestionProvider { get; set; } = default!;
     [Inject] private ILogger<ShelfAdminBase> Logger { get; set; } = default!;
