@@ -20,6 +20,7 @@ public abstract class ClientTestContext : BunitContext
         Services.AddLocalization();
         Services.AddSingleton(AppConfiguration);
         Services.AddBlazorServices(AppConfiguration, false);
+        Services.AddCascadingAuthenticationState();
         JSInterop.Mode = JSRuntimeMode.Loose;
         Authorization = AddAuthorization();
         Authorization.SetAuthorized("Alex Admin");

@@ -248,7 +248,8 @@ public static class ApiAdmin
         {
             lock (s)
             {
-                var filtered = s.ApplyClientShelf ? s.Data.SecurityTypes.Where(t => s.FundsOfType(t.Id).Any(s.OnShelf)).Select(t => t.Name).ToList() : new List<string>();
+                // The security types a shelf applies to, whether or not it is applied now.
+                var filtered = s.Data.SecurityTypes.Where(t => s.FundsOfType(t.Id).Any()).Select(t => t.Name).ToList();
                 return new ShelfStateReadResponse
                 {
                     ShelfName = s.ShelfName,

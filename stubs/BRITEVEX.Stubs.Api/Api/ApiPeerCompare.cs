@@ -29,8 +29,8 @@ public static class ApiPeerCompare
 
         api.MapPost("GenerateCompliancePDFs", (ComplianceEventCreateRequest r) => new ComplianceEventCreateResponse
         {
-            // Event type 0 is a recommendation: it gets the reasons-why letter; both kinds get the investor letter.
-            ReasonsWhyLetterPDFByteData = (int)r.EventType == 0 ? ApiFiles.ReasonsWhyLetter(r) : Array.Empty<byte>(),
+            // Both kinds of event get both letters; the page offers both downloads for either.
+            ReasonsWhyLetterPDFByteData = ApiFiles.ReasonsWhyLetter(r),
             InvestorLetterPDFByteData = ApiFiles.InvestorLetter(r)
         });
     }
