@@ -43,7 +43,7 @@ public class PeerCompareClientSecurityGroupService : IPeerCompareClientSecurityG
     {
         _logger.LogInformation("PeerCompareClientSecurityGroupService.Save");
         var route = $"peercompareclientsecuritygroup";
-        // Starts true and is cleared on a null response, a mismatch or an exception.
+        // Starts true and is cleared on a response without the group or an exception.
         var ret = true;
         try
         {
@@ -53,10 +53,9 @@ public class PeerCompareClientSecurityGroupService : IPeerCompareClientSecurityG
             };
 
             var response = await _apiService.PutAsync<UpdateResponsePeerCompareClientSecurityGroup, UpdateRequestPeerCompareClientSecurityGroup>(route, request);
-            // The success check compares the returned group with the one sent. For a reference
-            // type this is reference equality unless the model overrides it, so a freshly
-            // deserialized copy counts as different.
-            if (response == null || response.PeerCompareClientSecurityGroup != peerCompareClientSecurityGroup)
+            // The api answers with the stored group, a fresh copy of the one sent; none back means
+            // it was not saved.
+            if (response?.PeerCompareClientSecurityGroup == null)
             {
                 ret = false;
             }
