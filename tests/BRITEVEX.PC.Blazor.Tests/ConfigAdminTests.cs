@@ -33,8 +33,6 @@ public class ConfigAdminTests : StubApiTestContext
     {
         // The WebAssembly host registers the app's configuration; the shelf provider asks for it.
         Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
-        // The panels load over HTTP after their first render; give a busy machine time.
-        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
     }
 
     private IRenderedComponent<T> RenderAdmin<T>() where T : Microsoft.AspNetCore.Components.IComponent

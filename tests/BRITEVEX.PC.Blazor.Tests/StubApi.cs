@@ -17,6 +17,8 @@ public abstract class StubApiTestContext : ClientTestContext
     {
         Services.AddSingleton<IAccessTokenProvider>(new SignedInTokenProvider());
         Services.AddTransient<AuthorizationMessageHandler>();
+        // Pages and panels load over HTTP after their first render; give a busy machine time.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         Services.ConfigureAll<HttpClientFactoryOptions>(options =>
             options.HttpMessageHandlerBuilderActions.Add(handlers => handlers.PrimaryHandler = _api.Server.CreateHandler()));
     }
