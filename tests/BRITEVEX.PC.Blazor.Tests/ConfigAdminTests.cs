@@ -64,8 +64,12 @@ public class ConfigAdminTests : StubApiTestContext
     [InlineData("", "No header record was found")]
     [InlineData("Ticker\nAAPL\n", "Field with name 'CUSIP' does not exist")]
     [InlineData("CUSIP,Ticker\n03783\"3100,AAPL\n", "Please check that it is a valid CSV file")]
-    public async Task BadShelfCsv_ShowsTheValidationMessageAndPostsNothing(string csv, string message)
+    [InlineData("CUSIP,Ticker,FundServCode\n037833100,AAPL,ABC123\n594918104\n", "Field at index '2' does not exist")]
+    [InlineData(null, "Please check that it is a valid CSV file")]
+    public async Task BadShelfCsv_ShowsTheValidationMessageAndPostsNothing(string? csv, string message)
     {
+        // No text stands for a file past the 2,000,000-byte limit.
+        csv ??= "CUSIP,Ticker\n" + new string('1', 2_000_000);
         var before = await Get<IShelfIngestionProvider>().ReadShelfStateAsync();
         var notification = Render<UserNotificationComponent>();
         var panel = Render<ShelfAdminComponent>(parameters => parameters.AddCascadingValue(notification.Instance));

@@ -27,11 +27,23 @@ public static class ApiPeerCompare
                 Svg = Slider(label, title, ApiStore.Number(value), lowLabel, highLabel, medianLabel, ApiStore.Number(lowValue), ApiStore.Number(highValue), ApiStore.Number(medianValue))
             });
 
-        api.MapPost("GenerateCompliancePDFs", (ComplianceEventCreateRequest r) => new ComplianceEventCreateResponse
+        api.MapPost("GenerateCompliancePDFs", (ApiStore s, ILogger<ApiStore> logger, ComplianceEventCreateRequest r) =>
         {
-            // Both kinds of event get both letters; the page offers both downloads for either.
-            ReasonsWhyLetterPDFByteData = ApiFiles.ReasonsWhyLetter(r),
-            InvestorLetterPDFByteData = ApiFiles.InvestorLetter(r)
+            // A persisted request is a recorded compliance event.
+            if (r.Persist)
+            {
+                lock (s)
+                {
+                    s.ComplianceEvents.Add(r);
+                }
+                logger.LogInformation("Compliance event {EventType} recorded for {Security} by {Advisor}", r.EventType, r.Security?.Name, r.Advisor?.Email);
+            }
+            return new ComplianceEventCreateResponse
+            {
+                // Both kinds of event get both letters; the page offers both downloads for either.
+                ReasonsWhyLetterPDFByteData = ApiFiles.ReasonsWhyLetter(r),
+                InvestorLetterPDFByteData = ApiFiles.InvestorLetter(r)
+            };
         });
     }
 

@@ -104,6 +104,7 @@ public class ApiStore
     public List<PeerCompareClientSecurityGroup> SecurityGroups { get; } = new();
     public Dictionary<string, string> Logos { get; } = new();
     public Dictionary<string, CustomerConfigurationCodesUpsertRequest> CustomerConfigurations { get; } = new();
+    public List<ComplianceEventCreateRequest> ComplianceEvents { get; } = new();
     public string ShelfName { get; set; }
     public DateTime ShelfDate { get; set; }
     public bool ApplyClientShelf { get; set; }
