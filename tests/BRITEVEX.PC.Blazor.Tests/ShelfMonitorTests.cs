@@ -1,3 +1,5 @@
+using Bunit;
+using BRITEVEX.PC.Blazor.Components;
 using BRITEVEX.PC.Blazor.Services;
 using BRITEVEX.PublicModels.V1_0.Api;
 
@@ -30,6 +32,21 @@ public class ShelfMonitorTests : StubApiTestContext
         Assert.Equal(Math.Min(5, material.CountChangeRowsTotal), page!.Count);
         Assert.All(page, change => Assert.InRange(change.Materiality, 50, 100));
         Assert.NotEmpty(all.ShelfMonitorSummaryValues);
+    }
+
+    [Fact]
+    public async Task Summary_DrawsABarPerSummaryValue()
+    {
+        var set = await Find(await MutualFundTypeId(), 1, 100);
+
+        var summary = Render<ShelfMonitorSummaryComponent>(parameters => parameters
+            .Add(p => p.ShelfMonitorSet, set)
+            .Add(p => p.SelectedAlertLevel, ShelfMonitorAlertLevel.Dealer)
+            .Add(p => p.StartDate, new DateTimeOffset(From))
+            .Add(p => p.EndDate, new DateTimeOffset(To)));
+
+        Assert.Equal(set!.ShelfMonitorSummaryValues.Count, summary.FindAll("svg rect").Count);
+        Assert.Contains(set.CountChangeRowsTotal.ToString(), summary.Markup);
     }
 
     [Fact]
