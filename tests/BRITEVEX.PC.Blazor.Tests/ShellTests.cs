@@ -115,6 +115,18 @@ public class ShellTests : ClientTestContext
         notification.Find("button.btn-close").Click();
         Assert.Empty(notification.FindAll("div.alert"));
     }
+
+    [Fact]
+    public async Task Notification_ATimedNoticeReplacedByAnotherLeavesTheSecondVisible()
+    {
+        var notification = Render<UserNotificationComponent>();
+
+        await notification.InvokeAsync(() => notification.Instance.Notify(UserNotificationType.Info, "Uploading"));
+        await notification.InvokeAsync(() => notification.Instance.Notify(UserNotificationType.Success, "Uploaded"));
+        await Task.Delay(TimeSpan.FromSeconds(6));
+
+        Assert.Contains("Uploaded", notification.Find("div.alert").TextContent);
+    }
 }
 
 internal static class InvocationAssertions

@@ -125,9 +125,11 @@ namespace BRITEVEX.PC.Blazor.Components
         /// </summary>
         protected async Task AutoCloseAlert()
         {
+            // The token this wait started with; a later notice puts its own in CloseCancellationToken.
+            var token = CloseCancellationToken;
             try
             {
-                await Task.Delay(Seconds * 1000, CloseCancellationToken);
+                await Task.Delay(Seconds * 1000, token);
             }
             catch (OperationCanceledException)
             {
@@ -141,7 +143,7 @@ namespace BRITEVEX.PC.Blazor.Components
 
             // Cancellation means the notice was closed or replaced while waiting, so it must not
             // be closed again.
-            if (!CloseCancellationToken.IsCancellationRequested)
+            if (!token.IsCancellationRequested)
             {
                 CloseAlert();
             }
