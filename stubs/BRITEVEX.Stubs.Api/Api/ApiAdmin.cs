@@ -67,8 +67,15 @@ public static class ApiAdmin
             lock (s)
             {
                 var key = r.CustomerCode + "/" + r.ConfigurationCode;
-                var existed = s.CustomerConfigurations.ContainsKey(key);
+                var existed = s.CustomerConfigurations.TryGetValue(key, out var stored);
+                // A blank field of an existing customer or configuration keeps its stored value.
+                var customer = s.CustomerConfigurations.Values.FirstOrDefault(c => c.CustomerCode == r.CustomerCode);
+                r.CustomerName = string.IsNullOrWhiteSpace(r.CustomerName) ? customer?.CustomerName : r.CustomerName;
+                r.Jurisdiction = r.Jurisdiction == Jurisdiction.NotSet && existed ? stored.Jurisdiction : r.Jurisdiction;
+                r.Language = string.IsNullOrWhiteSpace(r.Language) && existed ? stored.Language : r.Language;
                 s.CustomerConfigurations[key] = r;
+                // The name belongs to the customer, so each of its configurations shows the latest one.
+                s.CustomerConfigurations.Values.Where(c => c.CustomerCode == r.CustomerCode).ToList().ForEach(c => c.CustomerName = r.CustomerName);
                 return new CustomerConfigurationCodesUpsertResponse($"{(existed ? "Updated" : "Created")} {key} ({r.CustomerName}, {r.Jurisdiction}, {r.Language})");
             }
         });

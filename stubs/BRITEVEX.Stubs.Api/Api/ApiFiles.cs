@@ -18,6 +18,8 @@ public static class ApiFiles
             string text => text,
             bool b => b,
             DateTime d => d,
+            // A float goes through its shortest text, so -0.21f is written as -0.21, not -0.209999993443489.
+            float f => double.Parse(f.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture),
             IConvertible c => c.ToDouble(CultureInfo.InvariantCulture),
             _ => value.ToString()
         };

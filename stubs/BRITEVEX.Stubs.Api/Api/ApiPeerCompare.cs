@@ -146,6 +146,8 @@ public static class ApiPeerCompare
             max += 1;
         }
         string X(double v) => (left + (v - min) / (max - min) * (right - left)).ToString("0.#", CultureInfo.InvariantCulture);
+        // A label starts at a point in the left third and ends at one in the right third, so it stays inside the picture.
+        string A(double v) => (v - min) / (max - min) is var f && f < 1 / 3.0 ? "start" : f > 2 / 3.0 ? "end" : "middle";
         var svg = new StringBuilder();
         svg.Append("<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"peer-compare-slider\" viewBox=\"0 0 600 120\" width=\"100%\" role=\"img\">");
         svg.Append($"<title>{E(title)}</title>");
@@ -154,17 +156,17 @@ public static class ApiPeerCompare
         if (low.HasValue)
         {
             svg.Append($"<line x1=\"{X(low.Value)}\" y1=\"{barY - 10}\" x2=\"{X(low.Value)}\" y2=\"{barY + 10}\" stroke=\"#dc3545\" stroke-width=\"3\"/>");
-            svg.Append($"<text x=\"{X(low.Value)}\" y=\"{barY + 28}\" font-size=\"11\" text-anchor=\"middle\">{E(lowLabel)}: {N(low)}</text>");
+            svg.Append($"<text x=\"{X(low.Value)}\" y=\"{barY + 28}\" font-size=\"11\" text-anchor=\"{A(low.Value)}\">{E(lowLabel)}: {N(low)}</text>");
         }
         if (high.HasValue)
         {
             svg.Append($"<line x1=\"{X(high.Value)}\" y1=\"{barY - 10}\" x2=\"{X(high.Value)}\" y2=\"{barY + 10}\" stroke=\"#198754\" stroke-width=\"3\"/>");
-            svg.Append($"<text x=\"{X(high.Value)}\" y=\"{barY + 44}\" font-size=\"11\" text-anchor=\"middle\">{E(highLabel)}: {N(high)}</text>");
+            svg.Append($"<text x=\"{X(high.Value)}\" y=\"{barY + 44}\" font-size=\"11\" text-anchor=\"{A(high.Value)}\">{E(highLabel)}: {N(high)}</text>");
         }
         if (median.HasValue)
         {
             svg.Append($"<line x1=\"{X(median.Value)}\" y1=\"{barY - 12}\" x2=\"{X(median.Value)}\" y2=\"{barY + 12}\" stroke=\"#495057\" stroke-width=\"2\" stroke-dasharray=\"3,2\"/>");
-            svg.Append($"<text x=\"{X(median.Value)}\" y=\"{barY - 18}\" font-size=\"11\" text-anchor=\"middle\">{E(medianLabel)}: {N(median)}</text>");
+            svg.Append($"<text x=\"{X(median.Value)}\" y=\"{barY - 18}\" font-size=\"11\" text-anchor=\"{A(median.Value)}\">{E(medianLabel)}: {N(median)}</text>");
         }
         if (value.HasValue)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the remote REST API: the shelf monitor routes. They read the shelf history in the store (data changes,
 // shelf additions and deletions over dates) and filter it by the request: security type, date range, materiality,
 // data point, security, manufacturer and alert level (Dealer: the shelf; Advisor: the shelf, the firm's SMFA data
-// points; Holdings: the advisor's holdings with market values; SmfaAlert: the holdings, the advisor's data points).
+// points; Holdings: the advisor's holdings with market values; SmfaAlert: the holdings, the advisor's data points, no market values).
 using BRITEVEX.PublicModels.V1_0.Api;
 
 namespace BRITEVEX.Stubs.Api.Api;
@@ -150,7 +150,7 @@ public static class ApiShelfMonitor
                     ValueAfterChange = e.After,
                     AbsoluteChange = before.HasValue && after.HasValue ? (float)Math.Round(after.Value - before.Value, 4) : null,
                     PercentageChange = before.HasValue && after.HasValue && before != 0 ? (float)Math.Round((after.Value - before.Value) / Math.Abs(before.Value) * 100, 2) : null,
-                    MarketValue = HoldingsLevel(r.ShelfMonitorAlertLevel) ? s.Data.Holdings.Where(h => h.FundId == e.FundId).Sum(h => h.MarketValue) : 0
+                    MarketValue = r.ShelfMonitorAlertLevel == ShelfMonitorAlertLevel.Holdings ? s.Data.Holdings.Where(h => h.FundId == e.FundId).Sum(h => h.MarketValue) : 0
                 };
             }).ToList();
     }
@@ -200,14 +200,14 @@ public static class ApiShelfMonitor
             }).ToList(),
             DataProvider = s.Data.DataProvider,
             AsOf = s.AsOf,
-            DisplayMarketValueColumn = HoldingsLevel(r.ShelfMonitorAlertLevel)
+            DisplayMarketValueColumn = r.ShelfMonitorAlertLevel == ShelfMonitorAlertLevel.Holdings
         };
     }
 
     /// <summary>Sorts change rows by the table's columns: identifiers, [market value], date, field, materiality, before, after, absolute, percentage.</summary>
     private static IEnumerable<ShelfMonitorSetChange> Sort(List<ShelfMonitorSetChange> rows, Filter r)
     {
-        var marketValue = HoldingsLevel(r.ShelfMonitorAlertLevel);
+        var marketValue = r.ShelfMonitorAlertLevel == ShelfMonitorAlertLevel.Holdings;
         return ApiStore.Sort(rows, r.ColumnOrders, (x, column) =>
         {
             if (column < x.Identifiers.Count)

@@ -202,10 +202,14 @@ public class ApiStore
     /// <summary>The values of the match fields: funds with the same type and match values are peers.</summary>
     public List<string> MatchValues(SeedFund f) => Matches(f.SecurityTypeId).Select(m => Value(f, m.DataPointName)).ToList();
 
+    /// <summary>Funds of the security's type, and of its client security group's member types when it is the group's
+    /// primary type, with the same values in the security type's match fields.</summary>
     public List<SeedFund> PeerGroup(SeedFund f)
     {
         var key = string.Join("|", MatchValues(f));
-        return FundsOfType(f.SecurityTypeId).Where(p => string.Join("|", MatchValues(p)) == key).ToList();
+        var members = SecurityGroups.FirstOrDefault(g => g.PrimarySecurityTypeId == f.SecurityTypeId)?.PeerCompareClientSecurityGroupMembers ?? new();
+        return new[] { f.SecurityTypeId }.Concat(members.Select(m => m.SecurityTypeId)).Distinct().SelectMany(FundsOfType)
+            .Where(p => string.Join("|", Matches(f.SecurityTypeId).Select(m => Value(p, m.DataPointName))) == key).ToList();
     }
 
     public Guid GroupId(SeedFund f) =>
