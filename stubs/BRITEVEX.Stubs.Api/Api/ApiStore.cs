@@ -199,8 +199,10 @@ public class ApiStore
         return m.PeerCompareFieldType is PeerCompareFieldType.MeasureTimes100 or PeerCompareFieldType.MeasureTimes100LessIsMore ? v * 100 : v;
     }
 
-    /// <summary>The values of the match fields: funds with the same type and match values are peers.</summary>
-    public List<string> MatchValues(SeedFund f) => Matches(f.SecurityTypeId).Select(m => Value(f, m.DataPointName)).ToList();
+    /// <summary>The values of the match fields (of the fund's type unless another is given): funds with the same type and
+    /// match values are peers.</summary>
+    public List<string> MatchValues(SeedFund f, int? securityTypeId = null) =>
+        Matches(securityTypeId ?? f.SecurityTypeId).Select(m => Value(f, m.DataPointName)).ToList();
 
     /// <summary>Funds of the security's type, and of its client security group's member types when it is the group's
     /// primary type, with the same values in the security type's match fields.</summary>
@@ -209,7 +211,7 @@ public class ApiStore
         var key = string.Join("|", MatchValues(f));
         var members = SecurityGroups.FirstOrDefault(g => g.PrimarySecurityTypeId == f.SecurityTypeId)?.PeerCompareClientSecurityGroupMembers ?? new();
         return new[] { f.SecurityTypeId }.Concat(members.Select(m => m.SecurityTypeId)).Distinct().SelectMany(FundsOfType)
-            .Where(p => string.Join("|", Matches(f.SecurityTypeId).Select(m => Value(p, m.DataPointName))) == key).ToList();
+            .Where(p => string.Join("|", MatchValues(p, f.SecurityTypeId)) == key).ToList();
     }
 
     public Guid GroupId(SeedFund f) =>
