@@ -8,5 +8,5 @@ public class EmailSendCreateResponse
     /// <summary>
     ///     The result of the email send.
     /// </summary>
-    public EmailSend EmailSend { get; private set; }
+    public EmailSend EmailSend { get; set; }
 }

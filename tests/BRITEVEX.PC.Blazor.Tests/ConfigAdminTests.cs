@@ -85,6 +85,23 @@ public class ConfigAdminTests : StubApiTestContext
     }
 
     [Fact]
+    public async Task ShelfUploadForm_SurvivesAClearedDateAndTakesTheFirstTenFiles()
+    {
+        var panel = RenderAdmin<ShelfAdminComponent>();
+        panel.WaitForAssertion(() => panel.Find("#uploadclientshelf"));
+
+        await panel.InvokeAsync(() => panel.Instance.InputShelfDate = null);
+        panel.Render();
+        Assert.NotNull(panel.Find("#uploadclientshelf"));
+
+        var files = Enumerable.Range(1, 11).Select(i => (IBrowserFile)new TextFile($"Core{i}.csv", "")).ToList();
+        await panel.InvokeAsync(() => panel.Instance.HandleFileSelected(new InputFileChangeEventArgs(files)));
+        Assert.Equal(("Core1", 10), (panel.Instance.InputShelfName, panel.Instance.Files.Length));
+        await panel.InvokeAsync(() => panel.Instance.HandleFileSelected(new InputFileChangeEventArgs([])));
+        Assert.Empty(panel.Instance.Files);
+    }
+
+    [Fact]
     public async Task RecommendationReasons_AreAddedEditedAndDeletedInThePanel()
     {
         var panel = RenderAdmin<RecommendationReasonsAdminComponent>();
@@ -143,8 +160,8 @@ public class ConfigAdminTests : StubApiTestContext
         var english = Convert.ToBase64String(Encoding.ASCII.GetBytes("<svg>en</svg>"));
         var french = Convert.ToBase64String(Encoding.ASCII.GetBytes("<svg>fr</svg>"));
 
-        Assert.NotEqual(string.Empty, await service.UploadConfigurationLogo(english));
-        Assert.NotEqual(string.Empty, await service.UploadConfigurationLogo(french, new CultureInfo("fr-CA")));
+        Assert.StartsWith("Logo saved", await service.UploadConfigurationLogo(english));
+        Assert.StartsWith("Logo saved", await service.UploadConfigurationLogo(french, new CultureInfo("fr-CA")));
 
         Assert.Equal(english, await service.GetConfigurationLogo());
         Assert.Equal(french, await service.GetConfigurationLogo(culture: "fr-CA"));
@@ -201,6 +218,28 @@ public class ConfigAdminTests : StubApiTestContext
         await WaitFor(async () => (await Get<IContactService>().GetMany()).Count == 2);
         var saved = (await Get<IContactService>().GetMany())[1];
         Assert.Equal(("desk@firm.example", true, true, false, false), (saved.Email, saved.ToTest, saved.CcTest, saved.ToLive, saved.CcLive));
+    }
+
+    private sealed class UnsavedContacts : IContactService
+    {
+        public Task<List<Contact>> GetMany() => Task.FromResult(new List<Contact> { new() { Email = "desk@firm.example" } });
+
+        public Task<bool> Save(List<Contact> contacts) => Task.FromResult(false);
+    }
+
+    [Fact]
+    public void Contacts_AFailedSaveKeepsTheEditsAndSaysSo()
+    {
+        Services.AddSingleton<IContactService>(new UnsavedContacts());
+        var notification = Render<UserNotificationComponent>();
+        var panel = Render<ContactAdminComponent>(parameters => parameters.AddCascadingValue(notification.Instance));
+        panel.WaitForAssertion(() => Assert.Equal(2, panel.FindAll("tbody tr").Count));
+
+        On(panel, () => panel.Find("tbody tr input.form-control").Change("help@firm.example"));
+        On(panel, () => panel.Find("button.btn-primary").Click());
+
+        notification.WaitForAssertion(() => Assert.NotNull(notification.Find("div.alert-danger")));
+        Assert.Equal("help@firm.example", panel.Find("tbody tr input.form-control").GetAttribute("value"));
     }
 
     [Theory]

@@ -63,11 +63,19 @@ public class PeerCompareTests : StubApiTestContext
         var row = page.Instance.PeerCompareSet!.PeerCompareRows[0];
         await page.InvokeAsync(() => page.Instance.ShowPerformanceForRow(row.Id));
 
+        // Cancel on the investor form and on the event details leaves the form, not submits it.
+        await page.InvokeAsync(page.Instance.BeginComplianceEvent);
+        page.Render();
+        Assert.Equal("button", page.Find("#recommendationCancel").GetAttribute("type"));
         await page.InvokeAsync(() =>
         {
-            page.Instance.BeginComplianceEvent();
             page.Instance.ComplianceModel.FirstName = "Pat";
             page.Instance.GetInvestor();
+        });
+        page.Render();
+        Assert.Equal("button", page.Find("#eventDetailsCancel").GetAttribute("type"));
+        await page.InvokeAsync(() =>
+        {
             foreach (var check in page.Instance.ComplianceModel.ComplianceCheckResponses)
             {
                 check.Checked = true;
@@ -77,6 +85,23 @@ public class PeerCompareTests : StubApiTestContext
 
         Assert.Equal(new[] { "Suitability" }, page.Instance.ComplianceModel.Notes.Select(n => n.Heading));
         page.WaitForAssertion(() => Assert.Equal(ComplianceEntryState.Success, page.Instance.ComplianceEntryState));
+    }
+
+    [Fact]
+    public async Task Letter_ClientWithoutAValueGetsTheNotAvailableSentenceAndNoRowOrSetIsAccepted()
+    {
+        var set = await Get<IPeerCompareSetService>().Get(101);
+        var row = set.PeerCompareRows[0];
+        row.PeerCompareRowMeasures[0].Value = null;
+        set.PeerCompareLowMeasures[0] = 0;
+        set.PeerCompareMedianMeasures[0] = 0;
+
+        var sentences = Get<IGeneratePeerGroupComparisonsService>().GeneratePeerGroupAttributeComparisons(set, row);
+        var helpers = Get<BRITEVEX.PC.Blazor.Services.PeerGroupHelpers.IPeerGroupHelpersService>();
+
+        Assert.Contains("no value is available", sentences[0]);
+        Assert.Empty(helpers.PeerGroupMatches(null));
+        Assert.All(helpers.GetCurrentSecurityMeasureValues(set, null), value => Assert.Equal("N/A", value));
     }
 
     [Fact]

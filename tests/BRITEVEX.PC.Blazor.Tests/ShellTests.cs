@@ -68,6 +68,23 @@ public class ShellTests : ClientTestContext
     }
 
     [Fact]
+    public async Task Processing_IsKeptPerPageSoEachPageShowsItsOwnModal()
+    {
+        var firstModal = Render<ProcessingModalComponent>();
+        var secondModal = Render<ProcessingModalComponent>();
+        var first = Render<Pages.Index>(parameters => parameters.AddCascadingValue(firstModal.Instance));
+        var second = Render<Pages.Index>(parameters => parameters.AddCascadingValue(secondModal.Instance));
+
+        await first.InvokeAsync(() => first.Instance.Processing = true);
+        await second.InvokeAsync(() => second.Instance.Processing = true);
+
+        Assert.Contains("display: flex", secondModal.Markup);
+        await first.InvokeAsync(() => first.Instance.Processing = false);
+        Assert.Contains("display: flex", secondModal.Markup);
+        Assert.True(second.Instance.Processing);
+    }
+
+    [Fact]
     public async Task CultureQuery_SwitchesTheLanguageAndIsRemembered()
     {
         var navigation = Services.GetRequiredService<NavigationManager>();

@@ -4,6 +4,7 @@ using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
 using BRITEVEX.PC.Blazor.Services;
+using BRITEVEX.PC.Blazor.Shared;
 using BRITEVEX.PublicModels.V1_0.Api;
 using System.Security.Claims;
 
@@ -31,28 +32,25 @@ namespace BRITEVEX.PC.Blazor.Components;
 
         /// <summary>The Processing spinner to use.</summary>
         [CascadingParameter] public ProcessingModalComponent? ProcessingModal { get; set; }
+        [CascadingParameter] public UserNotificationComponent? UserNotification { get; set; }
 
         /// <summary>
         /// The control is busy doing work... don't accept input
         /// </summary>
-        private static bool _Processing = false;
+        private bool _Processing = false;
 
         /// <summary>
-        /// Since we share the _Processing control between instances,
-        /// make sure we only do something when the value changes.
+        /// Make sure we only do something when the value changes.
         /// </summary>
         public bool Processing
         {
-            // _Processing is static, so every instance of this component in the app shares one
-            // busy flag.
             get
             {
                 return _Processing;
             }
             set
             {
-                // The early return keeps the spinner from being toggled again when another
-                // instance has already set the same state.
+                // The early return keeps the spinner from being toggled again for the same state.
                 if (_Processing == value)
                 {
                     return;
@@ -128,18 +126,25 @@ namespace BRITEVEX.PC.Blazor.Components;
         public async Task SaveClientRequiredAdvisorNotes(MouseEventArgs eventArgs)
         {
             Processing = true;
+            List<ClientRequiredAdvisorNote> stored = [];
             try
             {
                 // The whole list is sent at once, which covers adds, edits and deletes together.
-                await ClientRequiredNoteService.Save(ClientRequiredAdvisorNotes);
+                stored = await ClientRequiredNoteService.Save(ClientRequiredAdvisorNotes);
             }
             catch (Exception e)
             {
                 Logger?.LogWarning(e,
                     "ClientRequiredAdvisorNoteAdminBase.SaveClientRequiredAdvisorNotes failed to save.");
             }
-            // A reload follows even when the save failed, so unsaved edits are replaced by server
-            // data and the failure shows only in the log.
+            // The service answers an empty list when the save failed: notes that came back empty
+            // stay on screen as edited, with a notice. Only a saved list is reloaded.
+            if (stored.Count == 0 && ClientRequiredAdvisorNotes.Count > 0)
+            {
+                UserNotification?.Notify(UserNotificationType.Error);
+                Processing = false;
+                return;
+            }
             await RefreshData();
             // RefreshData has already cleared the flag, so this assignment takes the early return.
             Processing = false;

@@ -4,6 +4,7 @@ using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
 using BRITEVEX.PC.Blazor.Services;
+using BRITEVEX.PC.Blazor.Shared;
 using BRITEVEX.PublicModels.V1_0.Api;
 using System.Security.Claims;
 
@@ -33,6 +34,7 @@ namespace BRITEVEX.PC.Blazor.Components;
 
         /// <summary>The Processing spinner to use.</summary>
         [CascadingParameter] public ProcessingModalComponent? ProcessingModal { get; set; }
+        [CascadingParameter] public UserNotificationComponent? UserNotification { get; set; }
 
         /// <summary>
         /// Set once during initialization from the admin policy check.
@@ -42,24 +44,20 @@ namespace BRITEVEX.PC.Blazor.Components;
         /// <summary>
         /// The control is busy doing work... don't accept input
         /// </summary>
-        private static bool _Processing = false;
+        private bool _Processing = false;
 
         /// <summary>
-        /// Since we share the _Processing control between instances,
-        /// make sure we only do something when the value changes.
+        /// Make sure we only do something when the value changes.
         /// </summary>
         public bool Processing
         {
-            // _Processing is static, so every instance of this component in the app shares one
-            // busy flag.
             get
             {
                 return _Processing;
             }
             set
             {
-                // The early return keeps the spinner from being toggled again when another
-                // instance has already set the same state.
+                // The early return keeps the spinner from being toggled again for the same state.
                 if (_Processing == value)
                 {
                     return;
@@ -188,18 +186,25 @@ namespace BRITEVEX.PC.Blazor.Components;
         public async Task SaveContacts(MouseEventArgs eventArgs)
         {
             Processing = true;
+            var saved = false;
             try
             {
                 // The whole list is sent at once, which covers adds, edits and deletes together.
-                await ContactService.Save(Contacts);
+                saved = await ContactService.Save(Contacts);
             }
             catch (Exception e)
             {
                 Logger?.LogWarning(e,
                     "ContactAdminBase.SaveContacts failed to save.");
             }
-            // A reload follows even when the save failed, so unsaved edits are replaced by server
-            // data and the failure shows only in the log.
+            // A failed save keeps the user's edits on screen and says so; only a saved list is
+            // reloaded.
+            if (!saved)
+            {
+                UserNotification?.Notify(UserNotificationType.Error);
+                Processing = false;
+                return;
+            }
             await RefreshData();
             Processing = false;
             StateHasChanged();

@@ -76,11 +76,10 @@ public class LogoAdminBase : Shared.ErrorBoundaryBaseComponent
     /// <summary>
     /// The control is busy doing work... don't accept input
     /// </summary>
-    private static bool _Processing = false;
+    private bool _Processing = false;
 
     /// <summary>
-    /// Since we share the _Processing control between instances,
-    /// make sure we only do something when the value changes.
+    /// Make sure we only do something when the value changes.
     /// </summary>
     public bool Processing
     {
@@ -147,7 +146,7 @@ public class LogoAdminBase : Shared.ErrorBoundaryBaseComponent
             {
                 // Reads are capped at 512000 bytes; a larger file throws when read, and the catch
                 // below reports it.
-                var stream = imageFile.OpenReadStream(512000);
+                await using var stream = imageFile.OpenReadStream(512000);
                 byte[] buffer;
                 using (var ms = new MemoryStream())
                 {

@@ -24,12 +24,13 @@ public class PeerCompareFieldSettingAdminBase : ErrorBoundaryBaseComponent
     [Inject] public IPeerCompareFieldSettingService PeerCompareFieldSettingService { get; set; } = default!;
     [Inject] public ISearchValuesService SearchValuesService { get; set; } = default!;
     [CascadingParameter] public ProcessingModalComponent? ProcessingModal { get; set; }
+    [CascadingParameter] public UserNotificationComponent? UserNotification { get; set; }
 
     /// <summary>
-    /// Static, so every instance of this component shares one flag; the setter skips the modal
+    /// Each instance of this component keeps its own flag; the setter skips the modal
     /// update when the value is unchanged.
     /// </summary>
-    private static bool _Processing;
+    private bool _Processing;
     public bool Processing
     {
         get => _Processing;
@@ -95,14 +96,22 @@ public class PeerCompareFieldSettingAdminBase : ErrorBoundaryBaseComponent
     public async Task RefreshData()
     {
         Processing = true;
+        var securityType = SelectedSecurityType;
         try
         {
-            if (SelectedSecurityType != null)
+            if (securityType != null)
             {
-                PeerCompareFieldSettings = await PeerCompareFieldSettingService.GetMany(SelectedSecurityType.IdMatch);
+                var peerCompareFieldSettings = await PeerCompareFieldSettingService.GetMany(securityType.IdMatch);
+                // A type chosen since has started its own load, which fills the list and closes
+                // the modal, so this earlier answer is dropped.
+                if (securityType != SelectedSecurityType)
+                {
+                    return;
+                }
+                PeerCompareFieldSettings = peerCompareFieldSettings;
                 // The checklist is rebuilt from the groups and types loaded at initialization, not
                 // fetched again here.
-                SecurityCheckList = new SecurityCheckList(SelectedSecurityType, AllClientSecurityGroups, SearchValuesSecurityTypes);
+                SecurityCheckList = new SecurityCheckList(securityType, AllClientSecurityGroups, SearchValuesSecurityTypes);
                 StateHasChanged();
             }
         }
@@ -110,8 +119,8 @@ public class PeerCompareFieldSettingAdminBase : ErrorBoundaryBaseComponent
         {
             Logger.LogWarning(e, "PeerCompareFieldSettingAdminBase.RefreshData failed to refresh PeerCompareFieldSettings.");
         }
-        // Reached on both success and failure, so the modal always closes; a null security type
-        // only toggles it.
+        // Reached on both success and failure of the latest load, so the modal closes; a null
+        // security type only toggles it.
         Processing = false;
     }
 
@@ -144,24 +153,31 @@ public class PeerCompareFieldSettingAdminBase : ErrorBoundaryBaseComponent
         // Without a selected type there is no id to save under, so the call does nothing.
         if (SelectedSecurityType == null) { return; }
         Processing = true;
+        var saved = false;
         try
         {
-            await PeerCompareFieldSettingService.Save(SelectedSecurityType.IdMatch, PeerCompareFieldSettings);
+            saved = await PeerCompareFieldSettingService.Save(SelectedSecurityType.IdMatch, PeerCompareFieldSettings);
         }
         catch (Exception e)
         {
             Logger.LogWarning(e, "PeerCompareFieldSettingAdminBase.SavePeerCompareFieldSettings failed to save.");
         }
-        // Runs even after a failed save, reloading from the service so the screen drops unsaved
-        // edits and clears Processing.
+        // A failed save keeps the user's edits on screen and says so. A saved list is reloaded
+        // from the service, which also clears Processing.
+        if (!saved)
+        {
+            UserNotification?.Notify(UserNotificationType.Error);
+            Processing = false;
+            return;
+        }
         await RefreshData();
     }
 
     /// <summary>
-    /// async void, so the caller cannot await it and exceptions from Save or Initialize are not
-    /// caught here.
+    /// Returns its task, so the caller observes exceptions from Initialize; a failed save keeps
+    /// the changes on screen and says so.
     /// </summary>
-    public async void SaveCheckList()
+    public async Task SaveCheckList()
     {
         var selectedPeerCompareClientSecurityGroup = AllClientSecurityGroups?.FirstOrDefault(acsg => acsg.PrimarySecurityTypeId == _selectedSecurityType!.Id);
         // When no group has this type as primary, a new group is created and saved instead.
@@ -170,13 +186,17 @@ public class PeerCompareFieldSettingAdminBase : ErrorBoundaryBaseComponent
 
         if (SecurityCheckList!.UpdatePeerCompareSecurityGroup(_selectedSecurityType!, selectedPeerCompareClientSecurityGroup))
         {
-            // The selection and lists are cleared before saving so the form resets; Initialize
-            // then reloads all groups.
+            if (!await PeerCompareClientSecurityGroupService.Save(selectedPeerCompareClientSecurityGroup))
+            {
+                UserNotification?.Notify(UserNotificationType.Error);
+                return;
+            }
+            // The selection and lists are cleared once the group is saved so the form resets;
+            // Initialize then reloads all groups.
             SelectedSecurityType = null;
             PeerCompareFieldSettings = [];
             SecurityCheckList.Clear();
             StateHasChanged();
-            await PeerCompareClientSecurityGroupService.Save(selectedPeerCompareClientSecurityGroup);
             await Initialize();
             StateHasChanged();
         }

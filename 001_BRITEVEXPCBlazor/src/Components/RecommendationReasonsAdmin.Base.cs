@@ -20,9 +20,9 @@ public class RecommendationReasonsAdminBase : ErrorBoundaryBaseComponent
     [CascadingParameter] public ProcessingModalComponent? ProcessingModal { get; set; }
 
     /// <summary>
-    /// Static, so the flag is shared by every instance of this component.
+    /// Each instance of this component keeps its own flag.
     /// </summary>
-    private static bool _Processing;
+    private bool _Processing;
     public bool Processing
     {
         get => _Processing;

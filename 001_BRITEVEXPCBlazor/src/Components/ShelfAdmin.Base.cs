@@ -43,9 +43,9 @@ public class ShelfAdminBase : ErrorBoundaryBaseComponent
     [CascadingParameter] public UserNotificationComponent? UserNotification { get; set; }
 
     /// <summary>
-    /// Static, so the flag is shared by every instance of this component.
+    /// Each instance of this component keeps its own flag.
     /// </summary>
-    private static bool _Processing;
+    private bool _Processing;
     public bool Processing
     {
         get => _Processing;
@@ -69,22 +69,27 @@ public class ShelfAdminBase : ErrorBoundaryBaseComponent
     private async Task Refresh()
     {
         Processing = true;
-        CurrentShelfState = await ShelfIngestionProvider.ReadShelfStateAsync();
+        try
+        {
+            CurrentShelfState = await ShelfIngestionProvider.ReadShelfStateAsync();
 
-        ShelfFilteredSecurityTypes = SentencePhraseFromStrings(CurrentShelfState.ShelfFilteredSecurityTypes, Loc["and"]);
-        UnfilteredSecurityTypes = SentencePhraseFromStrings(CurrentShelfState.UnfilteredSecurityTypes, Loc["or"]);
-        NightlyRefreshProducts = SentencePhraseFromStrings(CurrentShelfState.NightlyRefreshProducts, Loc["and"]);
-        WeeklyRefreshProducts = SentencePhraseFromStrings(CurrentShelfState.WeeklyRefreshProducts, Loc["and"]);
-
-        Processing = false;
+            ShelfFilteredSecurityTypes = SentencePhraseFromStrings(CurrentShelfState.ShelfFilteredSecurityTypes, Loc["and"]);
+            UnfilteredSecurityTypes = SentencePhraseFromStrings(CurrentShelfState.UnfilteredSecurityTypes, Loc["or"]);
+            NightlyRefreshProducts = SentencePhraseFromStrings(CurrentShelfState.NightlyRefreshProducts, Loc["and"]);
+            WeeklyRefreshProducts = SentencePhraseFromStrings(CurrentShelfState.WeeklyRefreshProducts, Loc["and"]);
+        }
+        finally
+        {
+            Processing = false;
+        }
     }
 
     public void HandleFileSelected(InputFileChangeEventArgs e)
     {
         // Only the first 10 files are taken. The shelf name comes from the first file, e.g.
         // "Core.csv" gives "Core".
-        Files = e.GetMultipleFiles(10).ToArray();
-        var shelfNameFromFile = Path.GetFileNameWithoutExtension(Files?[0]?.Name ?? "");
+        Files = e.GetMultipleFiles(e.FileCount).Take(10).ToArray();
+        var shelfNameFromFile = Path.GetFileNameWithoutExtension(Files.FirstOrDefault()?.Name ?? "");
         // The name is replaced only when it is blank or still equals the last name taken from a
         // file, so a typed name is kept.
         if (string.IsNullOrWhiteSpace(InputShelfName) || InputShelfName == LastFileName)

@@ -259,10 +259,10 @@ public class ShelfAdminComponent : ShelfAdminBase
         builder.CloseElement();
         builder.AddMarkupContent(180, "\n                ");
 
-        // The form's model is InputShelfDate. Whenever that value is replaced, the form gets a new
-        // model, and with it a new EditContext.
+        // The form's model is the component itself, as in the switch forms, so a new or cleared
+        // date keeps the same EditContext.
         builder.OpenComponent<EditForm>(181);
-        builder.AddComponentParameter(182, "Model", InputShelfDate);
+        builder.AddComponentParameter(182, "Model", this);
         builder.AddComponentParameter(183, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, UploadClientShelf));
         builder.AddComponentParameter(184, "id", "uploadclientshelf");
         builder.AddAttribute(185, "ChildContent", (RenderFragment<EditContext>)(context => BuildUploadForm));

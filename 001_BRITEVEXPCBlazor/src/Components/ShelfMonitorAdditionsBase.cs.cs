@@ -102,8 +102,9 @@ namespace BRITEVEX.PC.Blazor.Components
 
                     UserNotification!.Notify(UserNotificationType.Success, Loc["CP_SENTENCE_LoadingRowsSuccess", length], "");
                 }
-                catch
+                catch (Exception e)
                 {
+                    Logger.LogWarning(e, "ShelfMonitorAdditionsBase.GetDataSubset failed to load rows.");
                     // Any exception is swallowed and reported to the user, so the table receives
                     // an empty page instead of an error.
                     UserNotification!.Notify(UserNotificationType.Error, Loc["CP_SENTENCE_LoadingRowsError"], "");

@@ -115,12 +115,12 @@ namespace BRITEVEX.PC.Blazor.Components
                         ShelfMonitorSet!.ShelfMonitorFieldInfoListIdentifiers.Count,
                         start, length, order, SelectedAlertLevel, this.AdvisorEmail);
 
-                    // The success notice uses the uncorrected length, so it can report more rows
-                    // than the progress notice did.
-                    UserNotification!.Notify(UserNotificationType.Success, Loc["CP_SENTENCE_LoadingRowsSuccess", length], "");
+                    // The success notice reports the same corrected count as the progress notice.
+                    UserNotification!.Notify(UserNotificationType.Success, Loc["CP_SENTENCE_LoadingRowsSuccess", correctedLength], "");
                 }
-                catch
+                catch (Exception e)
                 {
+                    Logger.LogWarning(e, "ShelfMonitorChangesBase.GetDataSubset failed to load rows.");
                     // Any failure leaves the list empty, so the page is returned as an empty JSON
                     // array.
                     UserNotification!.Notify(UserNotificationType.Error, Loc["CP_SENTENCE_LoadingRowsError"], "");

@@ -97,8 +97,9 @@ namespace BRITEVEX.PC.Blazor.Components
 
                     UserNotification!.Notify(UserNotificationType.Success, Loc["CP_SENTENCE_LoadingRowsSuccess", length], "");
                 }
-                catch
+                catch (Exception e)
                 {
+                    Logger.LogWarning(e, "ShelfMonitorDeletionsBase.GetDataSubset failed to load rows.");
                     // Exceptions are not rethrown; the user sees an error notice and the table
                     // gets no rows.
                     UserNotification!.Notify(UserNotificationType.Error, Loc["CP_SENTENCE_LoadingRowsError"], "");

@@ -18,9 +18,9 @@ public class ShelfMonitorFieldSettingAdminBase : ErrorBoundaryBaseComponent
     [CascadingParameter] public ProcessingModalComponent? ProcessingModal { get; set; }
 
     /// <summary>
-    /// Static, so every instance of this component shares one flag.
+    /// Each instance of this component keeps its own flag.
     /// </summary>
-    private static bool _Processing;
+    private bool _Processing;
     public bool Processing
     {
         get => _Processing;

@@ -96,9 +96,9 @@ namespace BRITEVEX.PC.Blazor.Components
                     builder2.AddAttribute(49, "id", $"checkbox-{index}");
                     builder2.AddAttribute(50, "checked", sdp.Selected);
                     // The lambda captures this pass's sdp; each foreach pass has its own variable,
-                    // so every box reports its own item. This is a plain Func, not an
-                    // EventCallback built with the factory.
-                    builder2.AddAttribute(51, "onchange", new Func<Task>(() => CheckboxClicked(sdp)));
+                    // so every box reports its own item. The EventCallback's receiver is this
+                    // component, which re-renders after the handler.
+                    builder2.AddAttribute(51, "onchange", EventCallback.Factory.Create(this, () => CheckboxClicked(sdp)));
                     builder2.CloseElement();
                     builder2.AddMarkupContent(52, "\n                            ");
                     builder2.OpenElement(53, "label");

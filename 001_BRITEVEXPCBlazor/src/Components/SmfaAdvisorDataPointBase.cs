@@ -91,8 +91,6 @@ namespace BRITEVEX.PC.Blazor.Components
             item.Selected = !item.Selected;
             Dirty = true;
             StatusText = string.Empty;
-            // The checkbox handler is not an EventCallback, so nothing re-renders unless asked.
-            StateHasChanged();
             return Task.CompletedTask;
         }
 

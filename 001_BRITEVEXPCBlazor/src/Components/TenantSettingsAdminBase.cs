@@ -46,7 +46,7 @@ namespace BRITEVEX.PC.Blazor.Components
         public ProcessingModalComponent? ProcessingModal { get; set; }
 
         // processing wrapper functions to trigger ProcessingModal state change
-        private static bool _Processing = false;
+        private bool _Processing = false;
         public bool Processing
         {
             get => _Processing;

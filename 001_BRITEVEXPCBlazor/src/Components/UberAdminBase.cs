@@ -120,8 +120,6 @@ namespace BRITEVEX.PC.Blazor.Components
         public async Task Submit()
         {
             Processing = true;
-            // If the call throws, this text stays on screen, because only the logger records the
-            // error.
             StatusMessage = "Processing request.";
             try
             {
@@ -131,9 +129,13 @@ namespace BRITEVEX.PC.Blazor.Components
             catch (Exception ex)
             {
                 Logger.LogWarning(ex, "CustomerConfigurationService.UpsertCustomerConfigurationCodes failed.");
+                // The failure is shown, and the inputs are kept so they can be submitted again.
+                StatusMessage = Loc["UN_Message_Error"];
+                Processing = false;
+                return;
             }
             Processing = false;
-            // Inputs are cleared after every submit, successful or not.
+            // Inputs are cleared after a submit that reached the service.
             ClearInputs();
         }
 

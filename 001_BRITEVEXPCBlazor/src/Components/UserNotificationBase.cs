@@ -35,11 +35,13 @@ namespace BRITEVEX.PC.Blazor.Components
 
         #region Blazor Component Methods
         /// <summary>
-        /// Disposes only the current source; ones replaced in Notify were already disposed there.
+        /// Cancels a pending auto-close, then disposes the current source; ones replaced in Notify
+        /// were already disposed there.
         /// </summary>
         public void Dispose()
         {
             GC.SuppressFinalize(this);
+            TokenSource.Cancel();
             TokenSource.Dispose();
         }
 

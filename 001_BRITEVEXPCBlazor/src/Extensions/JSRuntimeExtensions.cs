@@ -18,7 +18,7 @@ public static class JSRuntimeExtensions
     /// <returns>Task of type T</returns>
     public static async ValueTask<T> ModuleInvokeAsync<T>(this IJSRuntime jSRuntime, string moduleRelPath, string function, params object[] args)
     {
-        var module = await LoadModule(jSRuntime, moduleRelPath);
+        await using var module = await LoadModule(jSRuntime, moduleRelPath);
         // LoadModule returns null on any import failure, so both invoke helpers log and return
         // default instead of throwing; an error inside the invoked function still propagates.
         if (module != null)
@@ -38,7 +38,7 @@ public static class JSRuntimeExtensions
     /// <param name="args">Object that represents the parameters to be passed into the module invocation</param>
     public static async ValueTask ModuleInvokeVoidAsync(this IJSRuntime jSRuntime, string moduleRelPath, string function, params object[] args)
     {
-        var module = await LoadModule(jSRuntime, moduleRelPath);
+        await using var module = await LoadModule(jSRuntime, moduleRelPath);
         if (module != null)
         {
             await module.InvokeVoidAsync(function, args);
@@ -56,7 +56,7 @@ public static class JSRuntimeExtensions
             string validateJSvariable = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             // hack to load the module again when we refresh js file.
             var modulePath = "./" + moduleRelPath + "?v=" + validateJSvariable;
-            // Each call imports the module again and never disposes the returned reference.
+            // Each call imports the module again; the invoke helpers dispose the returned reference.
             return await jSRuntime.InvokeAsync<IJSObjectReference>("import", modulePath);
         }
         catch (Exception ex)

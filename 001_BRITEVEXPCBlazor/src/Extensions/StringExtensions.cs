@@ -44,8 +44,8 @@ public static class StringExtensions
     }
     public static bool IsValidEmailFormat(this string text)
     {
-        // The top-level part after the last dot is limited to 1 to 3 characters.
-        return Regex.IsMatch(text, "^[^@\\s]{1,64}@[^@\\s]{1,253}\\.[^@\\s]{1,3}$");
+        // The top-level part after the last dot is limited to 1 to 63 characters, as a DNS label.
+        return Regex.IsMatch(text, "^[^@\\s]{1,64}@[^@\\s]{1,253}\\.[^@\\s]{1,63}$");
     }
 
     public static string ToHtmlDocument(this string text)

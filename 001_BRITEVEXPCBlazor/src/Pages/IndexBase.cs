@@ -9,10 +9,10 @@ namespace BRITEVEX.PC.Blazor.Pages
     public class IndexBase : PageBase
     {
         /// <summary>
-        /// Static, so the flag is shared by every IndexBase instance; a second page sees the state
-        /// left by the first.
+        /// Each IndexBase instance keeps its own flag, so a second page does not see the state left
+        /// by the first.
         /// </summary>
-        private static bool _Processing;
+        private bool _Processing;
 
         [Inject]
         private ILogger<Index> _logger { get; set; }

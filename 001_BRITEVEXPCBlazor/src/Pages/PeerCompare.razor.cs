@@ -939,6 +939,7 @@ namespace BRITEVEX.PC.Blazor.Pages
             }
             builder.OpenElement(13, "button");
             builder.AddAttribute(14, "id", buttonPrefix + "Cancel");
+            builder.AddAttribute(15, "type", "button");
             builder.AddAttribute(15, "class", "btn btn-primary");
             // Cancel is not a submit button, so it leaves the form without running validation.
             builder.AddAttribute(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CancelComplianceEvent));
@@ -1070,6 +1071,7 @@ namespace BRITEVEX.PC.Blazor.Pages
             builder.AddMarkupContent(27, $"<br {ScopeAttribute}>\n");
             builder.OpenElement(28, "button");
             builder.AddAttribute(29, "id", "eventDetailsCancel");
+            builder.AddAttribute(30, "type", "button");
             builder.AddAttribute(30, "class", "btn btn-primary");
             builder.AddAttribute(31, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CancelComplianceEvent));
             builder.AddAttribute(32, ScopeAttribute);

@@ -680,10 +680,9 @@ namespace BRITEVEX.PC.Blazor.Pages
         [CascadingParameter] public ProcessingModalComponent? ProcessingModal { get; set; }
         [CascadingParameter] public UserNotificationComponent? UserNotification { get; set; }
         /// <summary>
-        /// Because this backing field is static, the processing flag is shared by every instance of
-        /// the page.
+        /// Each instance of the page keeps its own processing flag.
         /// </summary>
-        static bool _Processing;
+        bool _Processing;
         public bool Processing
         {
             get => _Processing;

@@ -38,7 +38,7 @@ public class ShelfAnalyzerBase : PageBase
 
     private static readonly string _ModuleName = "Pages/ShelfAnalyzer.razor.js";
 
-    private static bool _Processing;
+    private bool _Processing;
 
     #endregion
 
@@ -98,8 +98,8 @@ public class ShelfAnalyzerBase : PageBase
     [CascadingParameter] public UserNotificationComponent UserNotification { get; set; }
 
     /// <summary>
-    /// The backing field is static, so the flag is shared by every instance of this page. Setting
-    /// the same value again does not reach the modal.
+    /// Each instance of this page keeps its own flag. Setting the same value again does not reach
+    /// the modal.
     /// </summary>
     public bool Processing
     {
@@ -635,7 +635,8 @@ public class ShelfAnalyzerBase : PageBase
             .ContinueWith(t =>
             {
                 DownloadTitle = ShelfAnalyzerSet?.CountRowsTotal > 0 ? Loc["CP_BTN_TITLE_Download"] : string.Empty;
-                DownloadDisabled = false;
+                // As in RefreshResults, only results with rows can be downloaded.
+                DownloadDisabled = !(ShelfAnalyzerSet?.CountRowsTotal > 0);
                 DownloadInProgress = false;
                 InvokeAsync(StateHasChanged);
                 // An empty byte array is treated as a failed export.

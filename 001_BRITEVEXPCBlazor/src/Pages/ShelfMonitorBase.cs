@@ -140,7 +140,12 @@ public class ShelfMonitorBase: PageBase
     /// <summary>
     /// Backing for Processing
     /// </summary>
-    private static bool _Processing;
+    private bool _Processing;
+
+    /// <summary>
+    /// Counts the search set lookups, so that only the latest one's answer is used
+    /// </summary>
+    private int _shelfMonitorSearchSetRequest;
 
     /// <summary>
     /// User should not be able to click on download if disabled
@@ -775,7 +780,7 @@ public class ShelfMonitorBase: PageBase
     {
         if (string.IsNullOrWhiteSpace(searchText))
         {
-            return ShelfMonitorSearchSet.SearchValuesSecurities;
+            return ShelfMonitorSearchSet?.SearchValuesSecurities;
         }
 
         var securities = ShelfMonitorSearchSet?.SearchValuesSecurities?.Where(sv => sv.SearchText.Contains(searchText, StringComparison.CurrentCultureIgnoreCase));
@@ -814,7 +819,7 @@ public class ShelfMonitorBase: PageBase
     {
         if (string.IsNullOrWhiteSpace(searchText))
         {
-            return ShelfMonitorSearchSet.SearchValuesManufacturers;
+            return ShelfMonitorSearchSet?.SearchValuesManufacturers;
         }
         return ShelfMonitorSearchSet?.SearchValuesManufacturers?.Where(sv => sv.SearchText.Contains(searchText, StringComparison.CurrentCultureIgnoreCase));
     }
@@ -850,7 +855,9 @@ public class ShelfMonitorBase: PageBase
 	        return;
         }
         // The call is not awaited. The continuation runs outside the renderer's context, which is
-        // why rendering is requested through InvokeAsync below.
+        // why rendering is requested through InvokeAsync below. Only the latest lookup's answer is
+        // used, so an older one that arrives last cannot overwrite it.
+        var request = ++_shelfMonitorSearchSetRequest;
         ShelfMonitorSearchSetService.Get(
 	        _selectedSecurityType.IdMatch, 
 	        (ShelfMonitorAlertLevel)(_selectedAlertLevel?.IdMatch ?? 0), 
@@ -859,6 +866,10 @@ public class ShelfMonitorBase: PageBase
 
 	        .ContinueWith(t =>
 	        {
+		        if (request != _shelfMonitorSearchSetRequest)
+		        {
+			        return;
+		        }
 		        // Any cancellation or fault resets lookups to empty and selects a blank alert
 		        // level, so later filters do not use stale ids.
 		        if (t.IsCanceled || t.IsFaulted || t.Exception != null)
@@ -890,8 +901,8 @@ public class ShelfMonitorBase: PageBase
 				        ? ShelfMonitorSearchSet.SearchValuesAlertLevels.Select(sv => new SearchValues { IdMatch = sv.IdMatch, SearchText = Loc[sv.SearchText] })
 				        : Array.Empty<SearchValues>();
 
-			        // match incoming alert level w/ the idmatch
-			        _selectedAlertLevel = SearchValuesAlertLevels.First(sv => sv.IdMatch == (int)t.Result.ShelfMonitorAlertLevel);
+			        // match incoming alert level w/ the idmatch; none in the list selects a blank one
+			        _selectedAlertLevel = SearchValuesAlertLevels.FirstOrDefault(sv => sv.IdMatch == (int)t.Result.ShelfMonitorAlertLevel) ?? new SearchValues();
 		        }
 		        
 		        Processing = false;
@@ -959,8 +970,8 @@ public class ShelfMonitorBase: PageBase
 				DownloadTitle = ShelfMonitorSet == null ? string.Empty : ShelfMonitorSet.CountChangeRowsTotal < 150000 ? Loc["CP_BTN_TITLE_Download"] : Loc["SM_BTN_TITLE_DownloadTooLarge"];
 
 				// This runs before the outcome is checked, so the button is restored on both
-				// success and failure.
-				DownloadDisabled = ShelfMonitorSet?.CountChangeRowsTotal >= 150000;
+				// success and failure, unless a filter changed since and hid the results.
+				DownloadDisabled = VisiblePanel == VisiblePanel.None || ShelfMonitorSet?.CountChangeRowsTotal >= 150000;
 				DownloadInProgress = false;
 
 				// this is from Task scheduler; we need to do this to get back UI thread (comes from different thread)

@@ -79,10 +79,11 @@ namespace BRITEVEX.PC.Blazor.Services
                 var readResponse = await _apiService.PostAsync<ConfigurationLogoCreateResponse, ConfigurationLogoCreateRequest>(route, configurationLogoCreateRequest);
                 ret = readResponse.Success;
             }
-            catch
+            catch (Exception ex)
             {
-                // On any exception the result is an empty string and nothing is logged. Callers
-                // should treat empty as failure.
+                // On any exception the result is an empty string. Callers should treat empty as
+                // failure.
+                _logger.LogWarning(ex, "Exception in CustomerConfigurationService.UploadConfigurationLogo");
                 ret = string.Empty;
             }
 

@@ -40,8 +40,8 @@ public class GeneratePeerGroupComparisonsService : IGeneratePeerGroupComparisons
 
             // Round the clients value to 3 decimal places as well
             var hasClientVaue = selectedPeerCompareRow.PeerCompareRowMeasures[iMeasure].Value.HasValue;
-            // A missing client value is taken as 0 for the comparisons. If a peer bound also
-            // equals 0, that branch is chosen before the NA sentence can be reached.
+            // A missing client value is taken as 0 for the comparisons below, which are only
+            // reached when there is a client value; without one the NA sentence is used.
             var val = hasClientVaue ? selectedPeerCompareRow.PeerCompareRowMeasures[iMeasure].Value.Value:0;
             // Both sides are rounded to 3 places so that near-equal values count as equal. For
             // example, 1.23449 and 1.2345 both become 1.234 and 1.235 respectively, so they
@@ -49,12 +49,12 @@ public class GeneratePeerGroupComparisonsService : IGeneratePeerGroupComparisons
             val = Math.Round(val, 3);
 
             // Generate a sentence describing where the client is relative to the measure mins, medians and maxes
-            if (val == min) ret.Add(_loc["PC_PDF_SENTENCE_Lowest", peerCompareFieldInfoMeasure.Label]);
+            if (!hasClientVaue) ret.Add(_loc["PC_PDF_SENTENCE_NA", peerCompareFieldInfoMeasure.Label, min ?? 0, max ?? 0]);
+            else if (val == min) ret.Add(_loc["PC_PDF_SENTENCE_Lowest", peerCompareFieldInfoMeasure.Label]);
             else if (val > min && val < med) ret.Add(_loc["PC_PDF_SENTENCE_Lower", peerCompareFieldInfoMeasure.Label]);
             else if (val == med) ret.Add(_loc["PC_PDF_SENTENCE_Middle", peerCompareFieldInfoMeasure.Label]);
             else if (val < max && val > med) ret.Add(_loc["PC_PDF_SENTENCE_Higher", peerCompareFieldInfoMeasure.Label]);
             else if (val == max) ret.Add(_loc["PC_PDF_SENTENCE_Highest", peerCompareFieldInfoMeasure.Label]);
-            else if(!hasClientVaue) ret.Add(_loc["PC_PDF_SENTENCE_NA", peerCompareFieldInfoMeasure.Label, min ?? 0, max ?? 0]);
             else if(max.HasValue && med.HasValue && min.HasValue) ret.Add(_loc["PC_PDF_SENTENCE_None", peerCompareFieldInfoMeasure.Label]);
 
         }

@@ -16,7 +16,7 @@ namespace BRITEVEX.PC.Blazor.Shared;
 /// as data attributes and CSS variables, and cascades the admin flag, processing modal and
 /// notification component to the page body.
 /// </summary>
-public class MainLayout : LayoutComponentBase
+public class MainLayout : LayoutComponentBase, IDisposable
 {
     /// <summary>
     /// This attribute is added to every element rendered here so that rules in
@@ -85,6 +85,11 @@ public class MainLayout : LayoutComponentBase
         // Any change in authentication state hands control to AuthRedirect rather than
         // re-rendering in place.
         AuthenticationStateProvider.AuthenticationStateChanged += OnAuthenticationStateChanged;
+    }
+
+    public void Dispose()
+    {
+        AuthenticationStateProvider.AuthenticationStateChanged -= OnAuthenticationStateChanged;
     }
     protected override async Task OnParametersSetAsync()
     {
@@ -257,10 +262,11 @@ public class MainLayout : LayoutComponentBase
 
     private void BuildAuthorizedContent(RenderTreeBuilder builder)
     {
-        // IsFixed means descendants receive the admin flag once and are not updated if it changes.
+        // Not fixed: the admin flag is false until the user's details have loaded, and descendants
+        // are updated when it changes.
         builder.OpenComponent<CascadingValue<bool>>(0);
         builder.AddComponentParameter(1, "Value", UserIsAdmin);
-        builder.AddComponentParameter(2, "IsFixed", true);
+        builder.AddComponentParameter(2, "IsFixed", false);
         builder.AddComponentParameter(3, "ChildContent", (RenderFragment)BuildMainWrapper);
         builder.CloseComponent();
     }
@@ -293,15 +299,15 @@ public class MainLayout : LayoutComponentBase
         builder.CloseComponent();
 
         builder.OpenComponent<CascadingValue<ProcessingModalComponent>>(16);
-        // The modal is captured only after this first render, so this cascade is not fixed: the
-        // next render hands the captured component on. The notification cascade below is fixed.
+        // The modal and the notification are captured only after this first render, so neither
+        // cascade is fixed: the next render hands the captured components on.
         builder.AddComponentParameter(17, "Value", ProcessingModal);
         builder.AddComponentParameter(18, "IsFixed", false);
         builder.AddComponentParameter(19, "ChildContent", (RenderFragment)(inner =>
         {
             inner.OpenComponent<CascadingValue<UserNotificationComponent>>(0);
             inner.AddComponentParameter(1, "Value", UserNotification);
-            inner.AddComponentParameter(2, "IsFixed", true);
+            inner.AddComponentParameter(2, "IsFixed", false);
             inner.AddComponentParameter(3, "ChildContent", (RenderFragment)(content => content.AddContent(0, Body)));
             inner.CloseComponent();
         }));

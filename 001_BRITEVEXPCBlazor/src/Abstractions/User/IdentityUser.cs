@@ -19,9 +19,8 @@ namespace BRITEVEX.PC.Blazor.Abstractions.User
         {
             get
             {
-                // First() throws if the cleaned list has no entries, so reading this with no
-                // usable customer codes fails rather than returning empty.
-                return CustomerCodes.ToCleanList(",").First();
+                // With no usable customer codes this is empty, like the other defaults.
+                return CustomerCodes.ToCleanList(",").FirstOrDefault() ?? string.Empty;
             }
         }
         /// <summary>

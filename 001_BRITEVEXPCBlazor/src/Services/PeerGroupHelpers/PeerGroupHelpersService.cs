@@ -18,10 +18,14 @@ public class PeerGroupHelpersService : IPeerGroupHelpersService
         return peerGroupMeasureNames;
     }
 
-    public List<PeerGroupMatch> PeerGroupMatches(PeerCompareSet peerCompareSet)
+    public List<PeerGroupMatch> PeerGroupMatches(PeerCompareSet? peerCompareSet)
     {
         // Labels and match values are paired by position, so PeerCompareGroupMatchValues needs at
-        // least as many entries as PeerCompareFieldInfoMatches.
+        // least as many entries as PeerCompareFieldInfoMatches. A null set has no matches.
+        if (peerCompareSet == null)
+        {
+            return [];
+        }
         return peerCompareSet.PeerCompareFieldInfoMatches
             .Select((pcfm, i) => new PeerGroupMatch()
             {
@@ -30,7 +34,7 @@ public class PeerGroupHelpersService : IPeerGroupHelpersService
             }).ToList();
     }
 
-    public List<string> GetCurrentSecurityMeasureValues(PeerCompareSet peerCompareSet, PeerCompareRow selectedPeerCompareRow)
+    public List<string> GetCurrentSecurityMeasureValues(PeerCompareSet peerCompareSet, PeerCompareRow? selectedPeerCompareRow)
     {
         var peerGroupMeasureNames = new List<string>();
 
@@ -38,9 +42,10 @@ public class PeerGroupHelpersService : IPeerGroupHelpersService
         {
             var iMeasure = pcfiInfo.iMeasure;
             // Measures are rounded to three places, so 1.23456 shows as 1.235; ToString uses the
-            // current culture. Row measures must line up by index with the measure field list.
-            var value = selectedPeerCompareRow.PeerCompareRowMeasures[iMeasure].Value.HasValue
-                ? System.Math.Round(selectedPeerCompareRow.PeerCompareRowMeasures[iMeasure].Value.Value, 3).ToString()
+            // current culture. Row measures must line up by index with the measure field list. No
+            // selected row gives N/A for every measure.
+            var value = selectedPeerCompareRow?.PeerCompareRowMeasures[iMeasure].Value is { } measure
+                ? System.Math.Round(measure, 3).ToString()
                 : "N/A";
             
             peerGroupMeasureNames.Add(value);
