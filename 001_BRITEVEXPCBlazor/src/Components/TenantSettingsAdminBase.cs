@@ -45,6 +45,9 @@ namespace BRITEVEX.PC.Blazor.Components
         [CascadingParameter]
         public ProcessingModalComponent? ProcessingModal { get; set; }
 
+        [CascadingParameter]
+        public UserNotificationComponent? UserNotification { get; set; }
+
         // processing wrapper functions to trigger ProcessingModal state change
         private bool _Processing = false;
         public bool Processing
@@ -134,6 +137,7 @@ namespace BRITEVEX.PC.Blazor.Components
         public async void SaveTenantSettings(MouseEventArgs eventArgs)
         {
             Processing = true;
+            var saved = false;
             try
             {
                 foreach (var setting in EditableSettings)
@@ -156,14 +160,21 @@ namespace BRITEVEX.PC.Blazor.Components
                         setting.editableSetting.EditedValue = setting.strValue;
                     }
                 }
-                await TenantSettingsService.Save(EditableSettings.Select(es => es.editableSetting).ToList());
+                saved = await TenantSettingsService.Save(EditableSettings.Select(es => es.editableSetting).ToList());
             }
             catch (Exception ex)
             {
                 Logger.LogWarning(ex, "TenantSettingsAdminBase.SaveTenantSettings failed to save.");
             }
-            // Reloads whether or not the save succeeded, so the form shows what the service now
-            // holds.
+            // A failed save keeps the user's edits on screen and says so. A saved form reloads, so
+            // it shows what the service now holds.
+            if (!saved)
+            {
+                UserNotification?.Notify(UserNotificationType.Error);
+                Processing = false;
+                StateHasChanged();
+                return;
+            }
             await RefreshData();
             Processing = false;
             StateHasChanged();
