@@ -38,8 +38,6 @@ public class ShelfAnalyzerBase : PageBase
 
     private static readonly string _ModuleName = "Pages/ShelfAnalyzer.razor.js";
 
-    private bool _Processing;
-
     #endregion
 
     #region Fields - Private - Readonly
@@ -52,6 +50,8 @@ public class ShelfAnalyzerBase : PageBase
     #endregion
 
     #region Properties & Fields - Private
+
+    private bool _Processing;
 
     private CancellationTokenSource GenerateExcelReportTokenSource;
 
